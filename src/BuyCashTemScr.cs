@@ -33,7 +33,7 @@ public class BuyCashTemScr : MonoBehaviour
 		}
 		else if (this.cost > 0 && GameData.cashCurrent >= this.cost)
 		{
-			GameData.AddCash(-(double)this.cost);
+			GameData.AddCash(-this.cost);
 			this.RewardActive();
 		}
 		this._GM.UIRefresh();

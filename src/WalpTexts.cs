@@ -7,6 +7,12 @@ using System.Xml;
 /// </summary>
 public class WalpTexts : MonoBehaviour 
 {
+	/// <summary>
+	/// Values of the table's type column: 0 chat in every language, 1 chat in Korean and Japanese only,
+	/// 2 a sponsor name for the credit roll, 3 a tutorial line.
+	/// </summary>
+	public enum CommentType { chat = 0, localChat = 1, resp = 2, tuto = 3 }
+
 	public struct WalpText
 	{
 		public int ID;
