@@ -10,8 +10,9 @@ using System.Linq;
 /// numbers stay exact up to 2^53). Larger values keep a mantissa 1 &lt;= |m| &lt; 10 and an exponent
 /// e &gt;= 300. Every value has one form, so equal values have equal fields.
 /// Values too small for a double (below about 1e-308) become 0. NaN and infinity cannot be
-/// stored: converting them throws OverflowException, like decimal. Dividing by zero throws
-/// DivideByZeroException. default(BigNumber) is zero and prints "0".
+/// stored: converting them throws OverflowException, like decimal. Dividing by zero gives zero
+/// (a ratio against nothing, such as kills per second before any enemy was seen). default(BigNumber)
+/// is zero and prints "0".
 /// </summary>
 public struct BigNumber : IComparable<BigNumber>, IEquatable<BigNumber>
 {
@@ -113,7 +114,7 @@ public struct BigNumber : IComparable<BigNumber>, IEquatable<BigNumber>
 
     public static BigNumber operator /(BigNumber a, BigNumber b)
     {
-        if (b.IsZero) throw new DivideByZeroException("BigNumber division by zero.");
+        if (b.IsZero) return default;
         if (a.e == 0 && b.e == 0)
         {
             double q = a.m / b.m;

@@ -36,7 +36,7 @@ public class BigNumberTests
         Assert.Equal(26, (int)(hp / 3));
         Assert.Equal(123456789.0, (double)((BigNumber)123456789 * 1e305 / 1e305), 1e-6);
 
-        Assert.Throws<DivideByZeroException>(() => hp / 0);
+        Assert.Equal((BigNumber)0, hp / 0);
         Assert.Throws<OverflowException>(() => (BigNumber)double.NaN);
     }
 
