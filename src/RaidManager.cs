@@ -25,8 +25,10 @@ public class RaidManager : MonoBehaviour {
 	}
 
 	public void EnterBtnActive () {
+		PlaySceneOff();
 	}
 	
 	public void EnterPreBtnActive () {
+		PlaySceneOn();
 	}
 }
