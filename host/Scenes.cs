@@ -419,6 +419,7 @@ namespace Host
                 var b = Board<Board_Quest>("QuestBoard" + i, w[7].transform);
                 b._id = i;
                 b._iconName = new[] { "ManaStone", "Cash01" };
+                b._used.gameObject.SetActive(false);
                 Tap(b.gameObject, b.BuyActive, b._btn);
             }
             var dq = Make<DQScript>("DailyQuests", w[7].transform);
@@ -426,6 +427,8 @@ namespace Host
             {
                 var b = Board<Board_DQ>("DailyBoard" + (i + 1), dq.transform);
                 b._boardNum = i;
+                b._btn.transform.SetParent(b._btnObj.transform, false);
+                b._used.gameObject.SetActive(false);
                 Tap(b.gameObject, b.BuyActive, b._btn);
                 return b.gameObject;
             }).ToArray();
