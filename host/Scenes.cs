@@ -428,6 +428,7 @@ namespace Host
                 var b = Board<Board_DQ>("DailyBoard" + (i + 1), dq.transform);
                 b._boardNum = i;
                 b._btn.transform.SetParent(b._btnObj.transform, false);
+                b._btnText.transform.SetParent(b._btnObj.transform, false);
                 b._used.gameObject.SetActive(false);
                 Tap(b.gameObject, b.BuyActive, b._btn);
                 return b.gameObject;

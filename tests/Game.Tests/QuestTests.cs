@@ -107,19 +107,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TrueBossOnTheLastFloorCountsItsKills()
+        public void OnlyTheBossOnFloorLimitIsTheTrueBossAndItsKillsCount()
         {
             var w = new World().Boot();
             var gm = w.GM;
-            gm.floorLimit = 5;
-            for (int n = 1; n <= 5; n++) gm.SendMessage("floorMaker", n);
-            Assert.Equal(5, gm.dFloorM.Length);
             gm._Menu_Char.menuLevList[0] = 10000;
             gm.Player1stCalcul();
-            w.Wait(0.5f);
-            for (int i = 0; i < 10 && GameData.trueBossKillCnt == 0; i++) { w.Tap("Floor5"); w.Wait(1f); }
+            for (int n = 1; n < 5; n++) gm.SendMessage("floorMaker", n);
+            Kill(w, "Floor5");
+            Assert.Equal(0, GameData.trueBossKillCnt);
+            Assert.True(GameData.manaStoneCurrent > 0);
+
+            gm.floorLimit = 10;
+            for (int n = 5; n <= 10; n++) gm.SendMessage("floorMaker", n);
+            Assert.Equal(10, gm.dFloorM.Length);
+            Kill(w, "Floor10");
             Assert.Equal(1, GameData.trueBossKillCnt);
             Assert.Equal(3, GameData.randomCompKey);
+        }
+
+        static void Kill(World w, string floor)
+        {
+            w.Wait(0.5f);
+            int kills = w.GM.archiveData[17];
+            for (int i = 0; i < 10 && w.GM.archiveData[17] == kills; i++) { w.Tap(floor); w.Wait(1f); }
+            Assert.Equal(kills + 1, w.GM.archiveData[17]);
         }
 
         [Fact]
