@@ -331,6 +331,7 @@ namespace Host
             var wm2 = Add<WM>(w[1].gameObject); wm2._chk = 2;
             wm2._boardSet = Enumerable.Range(0, 5).Select(t => ItemBoard("RecipeBoard" + (t + 1), w[1].transform, t, true)).ToArray();
             wm2._boardComp = Enumerable.Range(0, 5).Select(t => ItemBoard("ItemBoard" + (t + 1), w[1].transform, t, false)).ToArray();
+            Add<BoardManager>(w[1].gameObject).boardSet = wm2._boardSet.Concat(wm2._boardComp).ToArray();
             var rnd = Board<GetRandom>("GetRandom", w[1].transform);
             Tap(rnd.RecipeBtn.gameObject, rnd.RandomRecipe, rnd.RecipeBtn);
             Tap(rnd.CompBtn.gameObject, rnd.RandomComp, rnd.CompBtn);
