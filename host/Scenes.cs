@@ -169,9 +169,10 @@ namespace Host
 
         static GameObject MineTemplate(Transform hold)
         {
-            var mine = Make<FloorInfo>("Mine", hold);
+            var mine = Obj("Mine", hold).AddComponent<FloorInfo>();
             Box(mine.gameObject, 1100, 300, "Mine");
             mine.gameObject.AddComponent<UICenterOnChild>();
+            mine._minerSpawn = Obj("_minerSpawn", mine.transform);
             mine._minerSet = Enumerable.Range(0, 7).Select(i =>
             {
                 var miner = Make<MineralCon>("Miner" + (i + 1), mine._minerSpawn.transform, -300 + 90 * i, -60, active: false);
@@ -180,9 +181,11 @@ namespace Host
             var goblin = Make<GoblinScript>("Goblin", mine.transform, active: false);
             goblin._tA.enabled = false;
             goblin._tA.onFinished = goblin.DisableAct;
+            goblin._tA.onFinished += mine.SiscoSend;
             Tap(goblin.gameObject, mine.GoblinClick);
             mine._goblin = goblin.gameObject;
             mine._gobScr = goblin;
+            Fill(mine);
             return mine.gameObject;
         }
 
@@ -271,6 +274,7 @@ namespace Host
             var chars = Make<CharsManager>("Chars", hud, 0, -300);
             chars.charsObj = Enumerable.Range(0, 6).Select(i => Obj("Helper" + (i + 5), chars.transform, active: false)).ToArray();
             chars.charsEff = Enumerable.Range(0, 4).Select(i => Obj("HelperEff" + i, chars.transform, active: false)).ToArray();
+            chars.charsEff[3].transform.SetParent(chars.charsObj[3].transform, false);
             chars._goblinSpawn = new int[3];
             chars._centerScript = new UICenterOnChild[3];
             chars._gobObj = new GameObject[3];
@@ -377,6 +381,7 @@ namespace Host
             var stor = Board<Board_Storage>("StorageBoard", w[3].transform);
             stor._needMnr = new float[13];
             Tap(stor.gameObject, stor.BuyActive, stor._Btn);
+            stor._Btn.transform.SetParent(stor._btnObj.transform, false);
 
             // 5: shop.
             var wm5 = Add<WM>(w[4].gameObject); wm5._chk = 5;
@@ -398,6 +403,9 @@ namespace Host
                 b._listID = 400 + i; b._userItemID = i; b._WM6 = wm6;
                 b._needMnr = new float[13];
                 Tap(b.gameObject, b.BuyActive, b._Btn);
+                foreach (Component c in new Component[] { b._Btn, b._btnText, b._btnForeground }) c.transform.SetParent(b._btnObj.transform, false);
+                b._usedText.transform.SetParent(b._usedTextObj.transform, false);
+                b._usedTextObj.SetActive(false);
                 b.gameObject.SetActive(false);
                 return b.gameObject;
             }).ToArray();
