@@ -1589,9 +1589,11 @@ public class GM : MonoBehaviour
 		PickInfoAll();
 	}
 
-	/// <summary>One mined unit of mineral idx goes to storage while there is room.</summary>
+	/// <summary>One mined unit of mineral idx goes to storage while there is room (the stock counted afresh,
+	/// as sells, crafts and rewards change it too).</summary>
 	void MnrConCenter(int idx)
 	{
+		sumStorage = SumMinerals();
 		if (_Minerals == null || sumStorage >= userStorage)
 		{
 			return;
