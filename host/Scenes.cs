@@ -121,7 +121,10 @@ namespace Host
             Services(ui, gm);
 
             Wire();
+            // The settings window starts shown and hides at once, so its OnEnable restores the kept sound toggles.
+            gm.windows[11].gameObject.SetActive(true);
             root.SetActive(true);
+            gm.windows[11].HideAlternative();
         }
 
         static GameObject Pool(string name, Transform parent, GameObject template)
@@ -513,11 +516,14 @@ namespace Host
             gm.introObj = intro.gameObject;
 
             var tuto = Make<TutoScript>("Tuto", ui);
-            tuto.tutoTransform = new Transform[11];
-            for (int i = 0; i < 11; i++) tuto.tutoTransform[i] = Obj("TutoTarget" + i, tuto.transform).transform;
+            // What each step points at: floor, goblin and mine are set by the script when they exist.
+            string[] targets = { null, "CharBoard1", "SoldierBoard1", "TopBtn", null, "CharBoard3", "MnrBoard1", null, "Skill1", "RecipeBoard1", "CharBoard9" };
+            var all = Loop.FindAll<Transform>();
+            tuto.tutoTransform = targets.Select(n => all.FirstOrDefault(t => t.name == n)).ToArray();
             tuto.menuScroll = Enumerable.Range(0, 4).Select(i => Make<UIScrollBar>("MenuScroll" + i, tuto.transform)).ToArray();
             tuto.tutoFinger.SetActive(false);
             tuto.tutoBG.SetActive(false);
+            tuto.tutoBG.transform.SetParent(tuto.tutoFinger.transform, false);
             Tap(tuto.tutoFinger, tuto.FingerTouch);
         }
 

@@ -1,5 +1,9 @@
 using UnityEngine;
 using MiniJSON;
+using System.Collections.Generic;
+using System.Globalization;
+using PlayFab;
+using PlayFab.ClientModels;
 
 #if UNITY_ANDROID
 using SA.Android.App;
@@ -78,10 +82,48 @@ public class SettingScript : MonoBehaviour {
 		}
 	}
 
+	// The progress GameData and GM keep in the prefs: encrypted ints, floats and strings, then plain ints.
+	static readonly string[][] _cloudKeys = {
+		new[] { "floorNum_data", "totalFloor_data", "bestFloor_data", "bossBuffLv_data", "manaStone_data", "randomCompKey_data", "randomRecipeKey_data",
+			"trueBossKillCnt_data", "removeAdChk", "pickAxEquipNum_data", "pickAxCnt_data", "getRcpCostX_data" },
+		new[] { "cash_data", "goldBoostLeftTime_data", "autoAtkLeftTime_data", "redMinerLeftTime_data" },
+		new[] { "gold_data", "_enemyGold_data", "_enemyHp_data", "lastDay_data", "lastDayShare_data", "menuLevList_data", "userMineral_data",
+			"soldierLevList_data", "sEvolutionList_data", "soldierRetireList_data", "sSkillTier01_data", "sSkillTier02_data", "sSkillTier03_data",
+			"sSkillTier04_data", "sSkillTier05_data", "itemTypeID_data", "itemTypeTier_data", "itemTypeLev_data", "recipeTypeID_data",
+			"recipeTypeTier_data", "userPickAx_data", "sCraftLev_data", "mStoneChk_data", "chest01Chk_data", "chest02Chk_data", "archiveData_data",
+			"adCoolLeftTime_data", "leftCoolTime_data", "questID_data", "questPrs_data", "compChk_data" },
+		new[] { "tutoSort_data", "questCompChk1", "questCompChk2", "questCompChk3", "questCompChk4", "questCompChk5", "questCompChk6", "questCompChk7",
+			"questCompChk8", "questCompChk9", "questCompChk10", "questCompChk11", "questCompChk12", "questCompChk13", "questCompChk14", "questCompChk15", "questCompChk16" } };
+
+	/// <summary>
+	/// Saves first, then stores every progress value on the login server, one user-data entry a key.
+	/// </summary>
 	public void CloudSaveAct(){
+		_GM.SaveData();
+		_GM.SaveQuest();
+		Dictionary<string, string> _data = new Dictionary<string, string>();
+		foreach (string _key in _cloudKeys[0]) _data[_key] = EncryptedPlayerPrefs.GetInt(_key, 0).ToString(CultureInfo.InvariantCulture);
+		foreach (string _key in _cloudKeys[1]) _data[_key] = EncryptedPlayerPrefs.GetFloat(_key, 0f).ToString("R", CultureInfo.InvariantCulture);
+		foreach (string _key in _cloudKeys[2]) _data[_key] = EncryptedPlayerPrefs.GetString(_key, string.Empty);
+		foreach (string _key in _cloudKeys[3]) _data[_key] = PlayerPrefs.GetInt(_key).ToString(CultureInfo.InvariantCulture);
+		PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = _data },
+			result => PopUpScript.PopUpMessageCreat("CloudSave", "complete"),
+			error => PopUpScript.PopUpMessageCreat("CloudSave", error.ErrorMessage));
 	}
 
+	/// <summary>
+	/// Writes the stored values back into the prefs and reloads the game scene, which loads them.
+	/// </summary>
 	public void CloudLoadAct(){
+		PlayFabClientAPI.GetUserData(new GetUserDataRequest(), result => {
+			if (result.Data.Count == 0) { PopUpScript.PopUpMessageCreat("CloudLoad", "no save"); return; }
+			foreach (string _key in _cloudKeys[0]) if (result.Data.ContainsKey(_key)) EncryptedPlayerPrefs.SetInt(_key, int.Parse(result.Data[_key].Value, CultureInfo.InvariantCulture));
+			foreach (string _key in _cloudKeys[1]) if (result.Data.ContainsKey(_key)) EncryptedPlayerPrefs.SetFloat(_key, float.Parse(result.Data[_key].Value, CultureInfo.InvariantCulture));
+			foreach (string _key in _cloudKeys[2]) if (result.Data.ContainsKey(_key)) EncryptedPlayerPrefs.SetString(_key, result.Data[_key].Value);
+			foreach (string _key in _cloudKeys[3]) if (result.Data.ContainsKey(_key)) PlayerPrefs.SetInt(_key, int.Parse(result.Data[_key].Value, CultureInfo.InvariantCulture));
+			PlayerPrefs.Save();
+			Application.LoadLevel(2);
+		}, error => PopUpScript.PopUpMessageCreat("CloudLoad", error.ErrorMessage));
 	}
 
 	/// <summary>
