@@ -457,7 +457,10 @@ namespace Host
             string[] settingActs = { "DripBtn", "LanguageBtn", "ReviewBtn", "CafeBtn", "PrivacyBtn", "PageBtn", "RankingBtn", "AchievementsBtn", "IntroBtn", "CreditBtn", "CouponBtn", "CloudSaveBtn", "CloudLoadBtn", "ShareBtn" };
             Action[] acts = { set.DripToggle, set.LngControl, set.ReviewOpen, set.CafeOpen, set.PrivateInfo, set.FaceBookOpen, set.RankingView,
                 set.AchievementsView, set.IntroView, set.CreditView, set.CouponSend, set.CloudSaveAct, set.CloudLoadAct, null };
-            for (int i = 0; i < settingActs.Length; i++) if (acts[i] != null) Tap(Obj(settingActs[i], w[11].transform), acts[i]);
+            // The buttons the script itself hides on some builds are its own objects.
+            GameObject[] own = { null, set._lngBtnObj, null, set._cafeBtnObj, null, null, null, null, null, set._creditBtnObj, set._couponBtnObj, null, null, null };
+            for (int i = 0; i < settingActs.Length; i++)
+                if (acts[i] != null) { var b = own[i] ?? Obj(settingActs[i], w[11].transform); b.name = settingActs[i]; Tap(b, acts[i]); }
             var coupon = Make<CouponScript>("Coupons", w[11].transform);
             coupon.publicCouponList = new[] { "HELLO2026" };
             coupon.publicCouponRew = new[] { 50 };
