@@ -19,7 +19,7 @@ namespace Game.Tests
 
         public World(string prefs = null)
         {
-            Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+            Prefs = prefs ?? Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N"))).FullName, "prefs.txt");
             Out.Echo = false;
             Out.ErrorEcho = false;
         }
