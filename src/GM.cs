@@ -494,6 +494,8 @@ public class GM : MonoBehaviour
 		EncryptedPlayerPrefs.SetString("_enemyGold_data", _enemyGold.ToStringForSave());
 		EncryptedPlayerPrefs.SetString("_enemyHp_data", _enemyHp.ToStringForSave());
 		PlayerPrefs.Save();
+		// The offline reward pays and then only asks for a save: the HUD and the stored sum follow here.
+		UIRefresh();
 	}
 
 	void LoadData()
