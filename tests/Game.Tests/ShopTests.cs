@@ -32,6 +32,13 @@ namespace Game.Tests
         {
             var w = new World().Boot();
             var gm = w.GM;
+            gm._jpnChk = true; // that build sends the gem video to AppLovin, which answers "AdMediation"
+            w.Tap("ShopBtn");
+            w.Tap("Shop1");
+            w.Wait(0.5f);
+            Assert.Contains("[ads] rewarded video shown", Out.Lines);
+            Assert.Equal("10", w.Label("HUD/Cash"));
+            gm._jpnChk = false;
             w.Tap("ShopBtn");
             Assert.True(w.Tap("Shop2"));
             w.Wait(0.5f);
@@ -47,7 +54,7 @@ namespace Game.Tests
             Cash(w, 150);
             w.Tap("Shop6");
             w.Tap("YesBtn");
-            Assert.Equal("50", w.Label("HUD/Cash"));
+            Assert.Equal("60", w.Label("HUD/Cash"));
             Assert.Equal(1, gm.autoAtkChk);
             Assert.False(w.Tap("Shop6"));
             w.Wait(300);
