@@ -11,7 +11,7 @@ namespace Game.Tests
     {
         const string Away = "{\"titleData\":{\"ver\":\"100\"},\"serverTimeOffsetSeconds\":172800}";
 
-        // World.Boot with the login server's settings and the free-build flag set before the game scene starts.
+        // World.Boot with the login server's settings, and the free-build flag set after the game scene's Awake, before its Start.
         static World Boot(string prefs = null, string server = null, bool free = false)
         {
             var w = new World(prefs);
@@ -32,7 +32,7 @@ namespace Game.Tests
         {
             var w = new World().Boot();
             var gm = w.GM;
-            gm._jpnChk = true; // that build sends the gem video to AppLovin, which answers "AdMediation"
+            gm._jpnChk = true; // with _jpnChk ShowAd(1) goes to AppLovin, which answers the object "AdMediation"
             w.Tap("ShopBtn");
             w.Tap("Shop1");
             w.Wait(0.5f);
