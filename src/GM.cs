@@ -941,6 +941,15 @@ public class GM : MonoBehaviour
 			charCost[i] = CharPrice(i + 1, MenuLev(i));
 		}
 		Player1stCalcul();
+
+		// Open hero boards follow (the cash confirm window redraws its board before this runs).
+		if (windows != null && windows.Length > 0 && windows[0] != null)
+		{
+			foreach (Board_Char b in windows[0].gameObject.GetComponentsInChildren<Board_Char>())
+			{
+				b.BoardUpdate();
+			}
+		}
 	}
 
 	/// <summary>
