@@ -92,7 +92,7 @@ namespace Host
                 Out.Say("gold " + GameData.goldCurrent + " | cash " + GameData.cashCurrent + " | mana stones " + GameData.manaStoneCurrent + " | floor B" + GameData.floorCnt);
             var labels = root != null ? root.GetComponentsInChildren<UILabel>() : Loop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>());
             foreach (var l in labels)
-                if (!string.IsNullOrEmpty(l.text)) Out.Say("  " + PathOf(l.transform) + ": " + l.text.Replace("\n", " / "));
+                if (!string.IsNullOrEmpty(l.text) && l.enabled) Out.Say("  " + PathOf(l.transform) + ": " + l.text.Replace("\n", " / "));
         }
 
         static string PathOf(Transform t)
