@@ -431,7 +431,7 @@ public class Enemy : MonoBehaviour {
 			if(_mHP < _mHPMax){
 				if(_healTime > _GM.mHealTime){
 					while(!_damagedChk && _mHP<_mHPMax){
-						if(_mHP > _mHPMax){
+						if(_mHP + (_mHPMax*0.1) > _mHPMax){
 							_mHP = _mHPMax;
 							m_hpGuageBar.fillAmount = ((float)(_mHP/_mHPMax));
 							_healTime = 0;

@@ -239,6 +239,10 @@ namespace EngineHost
             var list = new List<Behaviour>();
             foreach (var t in All(go.transform)) list.AddRange(t.gameObject.components.OfType<Behaviour>());
             foreach (var b in list) Sync(b);
+            // Like Unity, an object going inactive loses its contacts without OnTriggerExit, so one
+            // reactivated elsewhere in the same frame (a pooled weapon) starts afresh.
+            if (!go.activeInHierarchy)
+                foreach (var k in contacts.Keys.Where(k => !Live(k.Item1) || !Live(k.Item2)).ToList()) contacts.Remove(k);
         }
 
         /// <summary>Awake on the first activation, then OnEnable / OnDisable when active-and-enabled changes.
@@ -318,7 +322,8 @@ namespace EngineHost
         static void SendTrigger(Collider self, Collider other, string name)
         {
             var go = self.gameObject;
-            if (go.destroyed || !go.activeInHierarchy) return;
+            // A side that went inactive during this step's earlier messages gets and causes no more.
+            if (go.destroyed || !go.activeInHierarchy || !Live(other)) return;
             foreach (var b in go.components.OfType<Behaviour>().ToArray())
             {
                 var m = FindMethod(b.GetType(), name, 1);
