@@ -157,6 +157,8 @@ namespace Host
             floor.chest02 = Chest("Chest2", floor.transform, 40);
             foreach (var door in new[] { floor._doorLeftObj, floor._doorRightObj })
             {
+                door.transform.localPosition = new Vector3(door == floor._doorLeftObj ? -520 : 520, -60, 0);
+                Box(door, 40, 200, "Door");
                 door.AddComponent<Animator>();
                 door.AddComponent<Door>();
             }
