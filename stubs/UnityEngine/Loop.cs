@@ -96,9 +96,14 @@ namespace EngineHost
                 later.Remove(item);
                 Guard(item.act, "callback");
             }
+            // Like Unity, behaviours added by a Start (floors rebuilt by GM) start before any physics message.
             var list = behaviours.ToArray();
-            foreach (var b in list)
-                if (b.live && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
+            for (bool more = true; more; list = behaviours.ToArray())
+            {
+                more = false;
+                foreach (var b in list)
+                    if (b.live && !b.started && !b.destroyed) { b.started = more = true; Call(b, "Start"); }
+            }
             foreach (var b in list) if (b.live && b.started) Call(b, "FixedUpdate");
             Physics();
             foreach (var b in list) if (b.live && b.started) Call(b, "Update");
