@@ -293,10 +293,12 @@ namespace Host
 
             // Menu buttons that open the windows.
             menuBar = Obj("MenuBar", ui, 0, -600);
-            string[] menus = { "HeroBtn", "ItemBtn", "SoldierBtn", "CraftBtn", "ShopBtn", "PickaxBtn", "BossBtn", "QuestBtn", "RecordBtn", "RaidBtn", "AutoRewardBtn", "MenuBtn" };
+            // Window 11 (the offline reward) opens from its own icon, AutoRewBtn.
+            string[] menus = { "HeroBtn", "ItemBtn", "SoldierBtn", "CraftBtn", "ShopBtn", "PickaxBtn", "BossBtn", "QuestBtn", "RecordBtn", "RaidBtn", null, "MenuBtn" };
             for (int i = 0; i < menus.Length; i++)
             {
                 int id = i + 1;
+                if (menus[i] == null) continue;
                 Tap(Obj(menus[i], menuBar.transform, -330 + 60 * i, 0), () => { gm.CloseUIWindows(); UIWindow.GetWindow(id).ShowAlternative(); });
             }
         }
@@ -461,6 +463,8 @@ namespace Host
             auto.mnrLabel = Enumerable.Range(0, 13).Select(i => Make<UILabel>("MnrReward" + i, auto.transform)).ToArray();
             auto.bgBoard = Enumerable.Range(0, 13).Select(i => Make<UISprite>("MnrBg" + i, auto.transform)).ToArray();
             auto.mnrIcon = Enumerable.Range(0, 13).Select(i => Make<UISprite>("MnrIcon" + i, auto.transform)).ToArray();
+            // Taking the reward hides its icon and the manager, so it is paid once per return.
+            Tap(Obj("OkBtn", w[10].transform), () => { gm._autoRewObj.GetComponent<AutoRewManager>().BtnDisable(); w[10].HideAlternative(); });
 
             // 12: menu and settings.
             var set = Add<SettingScript>(w[11].gameObject);

@@ -232,6 +232,9 @@ namespace Game.Tests
                 Assert.True(run == 1 || free > 900);
                 Assert.All(m.autoMnr.Take(m._mnrCnt), a => Assert.Equal(free / (float)m._mnrCnt, a));
                 Assert.InRange(gm._Minerals.userMineral.Sum(), gm.userStorage - m._mnrCnt, gm.userStorage);
+                // Taken: the icon is gone, so the reward is paid once per return.
+                Assert.True(w.Tap("AutoRewardWindow/OkBtn"));
+                Assert.False(Shown("AutoRewBtn") || Shown("AutoRewardWindow") || Shown("AutoRewardBtn"));
                 w.Quit();
             }
         }
