@@ -147,6 +147,9 @@ namespace Host
             var floor = Make<DungeonButton>("Floor", hold);
             Box(floor.gameObject, 1100, 300, "Dungeon");
             foreach (var off in new[] { floor._demon, floor._finger, floor._centerObj, floor._eff }) off.SetActive(false);
+            // The true boss's demon ends the way on floorLimit, short of the soldiers' step to the next floor (x 400).
+            floor._demon.transform.localPosition = new Vector3(340, -60, 0);
+            Box(floor._demon, 40, 200, "Obj");
             var enemy = Make<Enemy>("Enemy", floor.transform, 200, -60);
             Box(enemy.gameObject, 80, 120, "Enemy", body: true);
             enemy._enemyObj.AddComponent<UISprite>();

@@ -124,6 +124,19 @@ namespace Game.Tests
             Kill(w, "Floor10");
             Assert.Equal(1, GameData.trueBossKillCnt);
             Assert.Equal(3, GameData.randomCompKey);
+
+            // Its demon ends the way: a soldier walking there dies at it, short of the next floor, and comes back.
+            GameData.AddGold(100);
+            gm.UIRefresh();
+            w.Tap("SoldierBtn");
+            gm.sEvolutionList[0] = 20;
+            Assert.True(w.Tap("SoldierBoard1"));
+            var s = w.Find<SoldierScript>("Soldier1");
+            SoldierTests.Until(w, () => s._floorNum == 10, 200);
+            SoldierTests.Until(w, () => s._sdieChk, 60);
+            Assert.InRange(s.transform.localPosition.x, 200, 400);
+            SoldierTests.Until(w, () => !s._sdieChk, 30);
+            Assert.True(w.Errors.Length == 0, string.Join("\n", w.Errors));
         }
 
         static void Kill(World w, string floor)
