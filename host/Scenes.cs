@@ -172,6 +172,8 @@ namespace Host
         {
             var chest = Make<ChestScript>(name, floor, x, -60, active: false);
             Box(chest.gameObject, 40, 60, "Chest");
+            // The end of the open animation takes the opened chest away.
+            chest._chestAnim.onStateFinished = p => chest.StartCoroutine("DestroySelf");
             return chest.gameObject;
         }
 

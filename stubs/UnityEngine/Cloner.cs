@@ -1,11 +1,13 @@
 // Stand-in for Unity's Instantiate: a deep copy of a hierarchy. Like Unity, each copied component
 // is a new instance whose public and [SerializeField] fields are copied; references that point
-// inside the copied hierarchy (objects, components, and delegates bound to them) point at the copies.
+// inside the copied hierarchy (objects, components, and delegates bound to them or capturing them)
+// point at the copies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace EngineHost
@@ -67,6 +69,22 @@ namespace EngineHost
             }
         }
 
+        /// <summary>A delegate's target in the copy: the copied component, or for a lambda a copy of its
+        /// captured values whose references inside the hierarchy point at the copies.</summary>
+        static object Retarget(object target, Dictionary<object, object> map)
+        {
+            if (map.TryGetValue(target, out var mapped)) return mapped;
+            var type = target.GetType();
+            if (!type.IsDefined(typeof(CompilerGeneratedAttribute), false)) return target;
+            var copy = RuntimeHelpers.GetUninitializedObject(type);
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                var value = f.GetValue(target);
+                f.SetValue(copy, TryCopy(value, f.FieldType, map, out var result) ? result : value);
+            }
+            return map[target] = copy;
+        }
+
         static bool TryCopy(object value, Type type, Dictionary<object, object> map, out object result)
         {
             result = value;
@@ -75,8 +93,7 @@ namespace EngineHost
             if (value is UnityEngine.Object o) { result = map.TryGetValue(o, out var m) ? m : o; return true; }
             if (value is Delegate d)
             {
-                var parts = d.GetInvocationList().Select(x => x.Target != null && map.TryGetValue(x.Target, out var t)
-                    ? Delegate.CreateDelegate(x.GetType(), t, x.Method) : x);
+                var parts = d.GetInvocationList().Select(x => x.Target == null ? x : Delegate.CreateDelegate(x.GetType(), Retarget(x.Target, map), x.Method));
                 result = Delegate.Combine(parts.ToArray());
                 return true;
             }

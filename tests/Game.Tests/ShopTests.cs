@@ -184,7 +184,11 @@ namespace Game.Tests
             var c2 = w.Find<ChestScript>("Floor" + k2 + "/Chest2");
             w.Tap("Floor" + k1);
             w.Tap("Floor" + k2);
-            w.Wait(3);
+            w.Wait(1);
+            Assert.True(c1.gameObject.activeSelf);
+            // The open animation's end takes the opened chests away.
+            w.Wait(2.5f);
+            Assert.False(c1.gameObject.activeSelf || c2.gameObject.activeSelf);
             Assert.Equal(new[] { 3, 3 }, new[] { gm.chest01Chk[k1], gm.chest02Chk[k2] });
             Assert.Contains(c1._chestID, gm.recipeTypeID);
             Assert.Contains(c2._chestID, gm.itemTypeID);
