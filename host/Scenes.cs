@@ -491,7 +491,8 @@ namespace Host
             coupon.jpnCouponList = new[] { "KONNICHIWA" };
             coupon.jpnCouponRew = new[] { 50 };
             var share = Make<ShareScript>("Share", w[11].transform);
-            Tap(Obj("ShareBtn", w[11].transform), share.ShareActive);
+            share._btn.name = "ShareBtn";
+            Tap(share._btn.gameObject, share.ShareActive, share._btn);
 
             // 13: cash confirm; 14: forced update.
             var cash = Add<BuyCashTemScr>(w[12].gameObject);

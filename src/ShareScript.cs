@@ -12,6 +12,7 @@ public class ShareScript : MonoBehaviour {
 	private double nowDay;
 
 	private void OnEnable() {
+		BtnManager();
 	}
 
 	void BtnManager(){
@@ -40,8 +41,7 @@ public class ShareScript : MonoBehaviour {
 				"https://play.google.com/store/apps/details?id=com.example.ThrowingHero",
 				"");	
 		}
-		// Stores the date taken by BtnManager, so a share before any date check saves 0 and leaves
-		// the button enabled.
+		// Stores the date BtnManager took when the share window opened.
 		_GM.lastDayShare = nowDay;
 	}
 }

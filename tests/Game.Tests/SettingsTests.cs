@@ -120,6 +120,16 @@ namespace Game.Tests
             foreach (var url in new[] { "play.google.com/store/apps/details?id=", "community.example", "help.example/privacy", "studio.example" })
                 Assert.Contains(Out.Lines, l => l.StartsWith("[open url] https://" + url));
             Assert.Contains(Out.Lines, l => l.StartsWith("[share] "));
+            // One share a day: the button stays off until a later day.
+            Assert.True(w.Tap("MenuBtn"));
+            Assert.False(w.Tap("ShareBtn"));
+            w.GM.lastDayShare--;
+            Menu(w, "ShareBtn");
+            // And only while the game services are connected.
+            w.GM.lastDayShare--;
+            GooglePlayConnection.State = GPConnectionState.STATE_DISCONNECTED;
+            Assert.True(w.Tap("MenuBtn"));
+            Assert.False(w.Tap("ShareBtn"));
             Assert.Equal(5f, GameData.cashCurrent);
             Menu(w, "PageBtn");
             Assert.Equal(5f, GameData.cashCurrent);
