@@ -281,6 +281,7 @@ namespace Host
             var lockScr = Make<CenterLockScript>("CenterLock", hud, 300, -400);
             Tap(lockScr.gameObject, lockScr.CenterLockAct);
             lockScr._lockObj.SetActive(false);
+            lockScr._ui = new[] { top.gameObject };
             var chars = Make<CharsManager>("Chars", hud, 0, -300);
             chars.charsObj = Enumerable.Range(0, 6).Select(i => Obj("Helper" + (i + 5), chars.transform, active: false)).ToArray();
             chars.charsEff = Enumerable.Range(0, 4).Select(i => Obj("HelperEff" + i, chars.transform, active: false)).ToArray();
