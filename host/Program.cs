@@ -89,7 +89,11 @@ namespace Host
             var root = name == null ? null : Find(name);
             if (name != null && root == null) { Out.Say("show " + name + ": no such object on screen"); return; }
             if (Loop.Scene == 2)
+            {
                 Out.Say("gold " + GameData.goldCurrent + " | cash " + GameData.cashCurrent + " | mana stones " + GameData.manaStoneCurrent + " | floor B" + GameData.floorCnt);
+                var floors = Loop.FindAll<GM>()[0].dFloorM;
+                Out.Say("in view:" + string.Concat(Enumerable.Range(0, floors.Length).Where(i => UIPanel.InView(floors[i])).Select(i => " B" + (i + 1))));
+            }
             var labels = root != null ? root.GetComponentsInChildren<UILabel>() : Loop.Roots.SelectMany(r => r.GetComponentsInChildren<UILabel>());
             foreach (var l in labels)
                 if (!string.IsNullOrEmpty(l.text) && l.enabled) Out.Say("  " + PathOf(l.transform) + ": " + l.text.Replace("\n", " / "));

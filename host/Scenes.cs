@@ -76,9 +76,19 @@ namespace Host
             lng._fonts = new[] { new Font("kor"), new Font("chn"), new Font("jpn"), new Font("eng") };
             lng._uiRootObj = root;
 
-            // Play area: floors, mines, the hero, soldiers, pools.
+            // Play area: floors, mines, the hero, soldiers, pools, in a scroll view clipped to the screen.
             playObj = Obj("Play", ui);
             var play = playObj.transform;
+            playObj.AddComponent<UIPanel>().clipSize = new Vector2(720, 1280);
+            // The background: a cloud layer drifting left (32 units a second) and jumping back, and the
+            // dungeon background behind floors 1-4, whose pieces go off out of view past floor 4.
+            var bg = Obj("Background", play).transform;
+            var clouds = Make<BG_Move>("Clouds", bg, 0, 445);
+            clouds._speed = -0.05f;
+            clouds._endlocal = -1280;
+            clouds._newlocal_x = 1280;
+            clouds._newlocal_y = 445;
+            Make<BGObjScript>("DungeonBG", bg, 0, -155);
             var floors = Obj("Floors", play).transform;
             var soldierRoot = Obj("Soldiers", play, 0, 235).transform;
             var playerRoot = Obj("PlayerRoot", play, 0, 505).transform;
@@ -147,6 +157,8 @@ namespace Host
             var floor = Make<DungeonButton>("Floor", hold);
             Box(floor.gameObject, 1100, 300, "Dungeon");
             foreach (var off in new[] { floor._demon, floor._finger, floor._centerObj, floor._eff }) off.SetActive(false);
+            // The centre lock shows one floor's _centerObj at a time, and the view centres on it.
+            Obj("Centre", Add<UICenterOnChild>(floor._centerObj).transform);
             // The true boss's demon ends the way on floorLimit, short of the soldiers' step to the next floor (x 400).
             floor._demon.transform.localPosition = new Vector3(340, -60, 0);
             Box(floor._demon, 40, 200, "Obj");
@@ -181,7 +193,8 @@ namespace Host
         {
             var mine = Obj("Mine", hold).AddComponent<FloorInfo>();
             Box(mine.gameObject, 1100, 300, "Mine");
-            mine.gameObject.AddComponent<UICenterOnChild>();
+            // Sisco switches it on to centre the view on the goblin's mine.
+            mine.gameObject.AddComponent<UICenterOnChild>().enabled = false;
             mine._minerSpawn = Obj("_minerSpawn", mine.transform);
             mine._minerSet = Enumerable.Range(0, 7).Select(i =>
             {
@@ -276,6 +289,12 @@ namespace Host
             combo._comboEff.SetActive(false);
             var walp = Make<WalpredoScr>("Walpredo", hud, 250, -150);
             var top = Make<TopBotBtn>("TopBot", hud, 300, -300);
+            // Its centring points sit in the scroll view: B1's row, and below the deepest floor there can be.
+            top._topCenterScr.transform.SetParent(playObj.transform, false);
+            Obj("Top", top._topCenterScr.transform, 0, 295);
+            top._botCenterScr.transform.SetParent(playObj.transform, false);
+            Obj("Bottom", top._botCenterScr.transform, 0, 295 - gm.floorHeight * gm.floorLimit);
+            top._botCenterScr.enabled = false;
             Tap(Obj("TopBtn", top.transform), top.MoveTop);
             Tap(Obj("BottomBtn", top.transform), top.MoveBottom);
             var lockScr = Make<CenterLockScript>("CenterLock", hud, 300, -400);

@@ -18,6 +18,15 @@ namespace UnityEngine
     {
         public Vector3 center;
         public Vector3 size = Vector3.one;
+
+        /// <summary>The box in world units.</summary>
+        internal (float x0, float x1, float y0, float y1) Extent()
+        {
+            var s = transform.lossyScale;
+            var c = transform.position + Vector3.Scale(s, center);
+            float hx = Math.Abs(s.x * size.x) / 2, hy = Math.Abs(s.y * size.y) / 2;
+            return (c.x - hx, c.x + hx, c.y - hy, c.y + hy);
+        }
     }
 
     /// <summary>Moves its object by velocity (world units per second) every fixed step.</summary>

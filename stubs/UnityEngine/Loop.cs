@@ -35,6 +35,7 @@ namespace EngineHost
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
+        static readonly List<Behaviour> watched = new List<Behaviour>();
         static readonly List<Collider> colliders = new List<Collider>();
         static readonly List<Rigidbody> bodies = new List<Rigidbody>();
         static readonly List<UnityEngine.Coroutine> coroutines = new List<UnityEngine.Coroutine>();
@@ -59,7 +60,7 @@ namespace EngineHost
             SystemLanguage language = SystemLanguage.English, string bundleId = "com.example.game")
         {
             foreach (var go in roots.ToArray()) MarkDestroyed(go);
-            roots.Clear(); kept.Clear(); behaviours.Clear(); colliders.Clear(); bodies.Clear();
+            roots.Clear(); kept.Clear(); behaviours.Clear(); watched.Clear(); colliders.Clear(); bodies.Clear();
             coroutines.Clear(); later.Clear(); invokes.Clear(); contacts.Clear();
             pendingScene = null; pendingOp = null; QuitRequested = false; Scene = -1;
             Time.time = 0; Time.frameCount = 0; Time.deltaTime = FrameTime;
@@ -81,13 +82,14 @@ namespace EngineHost
         }
 
         /// <summary>One frame: due callbacks, Start, FixedUpdate, physics, Update, coroutines, invokes,
-        /// end of frame, then a requested scene load.</summary>
+        /// visibility, end of frame, then a requested scene load.</summary>
         public static void Step()
         {
             Time.deltaTime = FrameTime;
             Time.time += FrameTime;
             Time.frameCount++;
             behaviours.RemoveAll(b => b.destroyed);
+            watched.RemoveAll(b => b.destroyed);
             colliders.RemoveAll(c => c.destroyed);
             bodies.RemoveAll(b => b.destroyed);
 
@@ -122,6 +124,7 @@ namespace EngineHost
                 var m = FindMethod(inv.owner.GetType(), inv.method, 0);
                 if (m != null) Guard(() => m.Invoke(inv.owner, null), inv.owner.GetType().Name + "." + inv.method);
             }
+            Visibility();
             foreach (var c in coroutines.Where(c => c.EndOfFrame && !c.Done).ToList())
             {
                 c.EndOfFrame = false;
@@ -178,7 +181,11 @@ namespace EngineHost
         {
             c.gameObject = go;
             go.components.Add(c);
-            if (c is Behaviour b) behaviours.Add(b);
+            if (c is Behaviour b)
+            {
+                behaviours.Add(b);
+                if (FindMethod(b.GetType(), "OnBecameVisible", 0) != null || FindMethod(b.GetType(), "OnBecameInvisible", 0) != null) watched.Add(b);
+            }
             if (c is Collider col) colliders.Add(col);
             if (c is Rigidbody rb) bodies.Add(rb);
         }
@@ -336,6 +343,20 @@ namespace EngineHost
             }
         }
 
+        /// <summary>No rendering, so visibility is the clip: a script with OnBecameVisible / OnBecameInvisible
+        /// hears when its object comes into or leaves the clip of its panel (no clipped panel: in view
+        /// while active). An inactive object hears nothing and counts as out of view.</summary>
+        static void Visibility()
+        {
+            foreach (var b in watched.ToArray())
+            {
+                bool now = b.live && UIPanel.InView(b.gameObject);
+                if (now == b.visible) continue;
+                b.visible = now;
+                if (b.live) Call(b, now ? "OnBecameVisible" : "OnBecameInvisible");
+            }
+        }
+
         // ---- coroutines and invokes ----
 
         internal static UnityEngine.Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -405,10 +426,8 @@ namespace EngineHost
             foreach (var col in colliders)
             {
                 if (col.destroyed || !col.enabled || !(col is BoxCollider box) || !col.gameObject.activeInHierarchy) continue;
-                var s = col.transform.lossyScale;
-                var center = col.transform.position + Vector3.Scale(s, box.center);
-                float hx = Math.Abs(s.x * box.size.x) / 2, hy = Math.Abs(s.y * box.size.y) / 2;
-                boxes.Add((col, BodyOf(col), center.x - hx, center.x + hx, center.y - hy, center.y + hy));
+                var e = box.Extent();
+                boxes.Add((col, BodyOf(col), e.x0, e.x1, e.y0, e.y1));
             }
             boxes.Sort((a, b) => a.y0.CompareTo(b.y0));
             var now = new Dictionary<(Collider, Collider), bool>();

@@ -193,7 +193,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         [SerializeField] bool _enabled = true;
-        internal bool awoken, live, started;
+        internal bool awoken, live, started, visible;
 
         public bool enabled
         {

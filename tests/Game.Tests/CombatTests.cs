@@ -19,6 +19,8 @@ namespace Game.Tests
             return gm;
         }
 
+        static string InView(GM gm) { return string.Join(" ", Enumerable.Range(1, gm.dFloorM.Length).Where(n => UIPanel.InView(gm.dFloorM[n - 1]))); }
+
         static string ShownDamage(GM gm) { return gm._damTextPooler.pooledObjects.Last(o => o.activeSelf).GetComponent<DamTextScript>()._text.text; }
 
         [Fact]
@@ -123,6 +125,29 @@ namespace Game.Tests
             w.Wait(gm.comboTime);
             Assert.False(combo.comboChk || gm.barrierChk);
             Assert.Equal(0f, gm.comboAmount);
+        }
+
+        [Fact]
+        public void TopAndBottomButtonsAndTheCentreLockScrollTheFloorsIntoView()
+        {
+            var w = new World().Boot();
+            var gm = Build(w, 12);
+            Assert.Equal("1 2 3 4 5", InView(gm));
+            w.Tap("BottomBtn");
+            Assert.Equal("8 9 10 11 12", InView(gm));
+            w.Tap("TopBtn");
+            Assert.Equal("1 2 3 4 5", InView(gm));
+            w.Wait(0.2f);
+
+            // Locked, the buttons hide and the view follows the newest floors.
+            w.Tap("CenterLock");
+            Assert.Null(Host.Program.Find("TopBot"));
+            Assert.Equal("8 9 10 11 12", InView(gm));
+            gm.SendMessage("floorMaker", 12);
+            Assert.Equal("9 10 11 12 13", InView(gm));
+            w.Tap("CenterLock");
+            Assert.True(w.Tap("TopBtn"));
+            Assert.Equal("1 2 3 4 5", InView(gm));
         }
 
         [Fact]

@@ -141,6 +141,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUpperMineShowsItsMinersAndTheirFindsOnlyOnceScrolledIntoView()
+        {
+            var w = Floors(8);
+            w.Quit();
+            w = new World(w.Prefs).Boot();
+            // Only mine 1 finds anything; a load hides the miners of the upper mines.
+            var mines = w.GM.mFloorM.Select(m => m.GetComponent<FloorInfo>()).ToArray();
+            foreach (var fi in mines) for (int i = 0; i < fi._mnrPcnt.Length; i++) fi._mnrPcnt[i] = fi == mines[0] ? 10000 : 0;
+            var effects = w.GM._mnrEffPooler.pooledObjects;
+            Assert.False(mines[0]._minerSpawn.activeSelf);
+            w.Wait(3);
+            Assert.DoesNotContain(effects, o => o.activeSelf);
+
+            w.Tap("BottomBtn");
+            w.Tap("TopBtn");
+            Assert.True(mines[0]._minerSpawn.activeSelf);
+            w.Wait(3);
+            Assert.Contains(effects, o => o.activeSelf);
+        }
+
+        [Fact]
         public void MagicMinesMultiplyAndSiscoFindsTheGoblins()
         {
             var w = Floors(13);
@@ -166,6 +187,12 @@ namespace Game.Tests
             Assert.Equal(3, goblins.Length);
             Assert.True(w.GM._CharsManager._goblinSpawn.Count(s => s > 0) >= 2);
             Assert.True(w.GM._CharsManager.charsEff[3].activeInHierarchy);
+            // Sisco scrolls the view to a goblin's mine.
+            var found = w.GM.mFloorM[w.GM._CharsManager._goblinSpawn.First(s => s > 0)];
+            if (UIPanel.InView(found)) { w.Tap("BottomBtn"); w.Wait(0.2f); }
+            Assert.False(UIPanel.InView(found));
+            w.Tap("Helper8");
+            Assert.True(UIPanel.InView(found));
             foreach (var g in goblins) Assert.True(w.Tap(g.name + "/Goblin"));
             Assert.Equal(3, w.GM.archiveData[15]);
             w.Wait(2);
