@@ -15,24 +15,33 @@ namespace Host
             string prefs = "prefs.txt";
             var platform = RuntimePlatform.Android;
             var language = SystemLanguage.English;
+            bool free = false, jpn = false, exportKeys = false;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--prefs") prefs = args[i + 1];
                 else if (args[i] == "--platform") platform = Enum.Parse<RuntimePlatform>(args[i + 1]);
                 else if (args[i] == "--lang") language = Enum.Parse<SystemLanguage>(args[i + 1]);
                 else if (args[i] == "--log") Out.LogEcho = args[i + 1] == "on";
+                else if (args[i] == "--free") free = args[i + 1] == "on";
+                else if (args[i] == "--jpn") jpn = args[i + 1] == "on";
+                else if (args[i] == "--export-keys") exportKeys = args[i + 1] == "on";
             }
-            Start(prefs, platform, language);
+            Start(prefs, platform, language, free, jpn, exportKeys);
             string line;
             while (!Loop.QuitRequested && (line = Console.ReadLine()) != null) Command(line);
             if (!Loop.QuitRequested) Application.Quit();
             return 0;
         }
 
-        /// <summary>A fresh world on that prefs file, at scene 0.</summary>
-        public static void Start(string prefs, RuntimePlatform platform = RuntimePlatform.Android, SystemLanguage language = SystemLanguage.English)
+        /// <summary>A fresh world on that prefs file, at scene 0, of the free or Japanese build, with or
+        /// without the save-key export.</summary>
+        public static void Start(string prefs, RuntimePlatform platform = RuntimePlatform.Android, SystemLanguage language = SystemLanguage.English,
+            bool free = false, bool jpn = false, bool exportKeys = false)
         {
             Loop.Reset(Path.GetFullPath(prefs), platform, language);
+            Scenes.Free = free;
+            Scenes.Jpn = jpn;
+            Scenes.ExportKeys = exportKeys;
             Loop.SceneBuilder = Scenes.Build;
             Loop.Start(0);
         }

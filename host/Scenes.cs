@@ -14,6 +14,10 @@ namespace Host
         static GameObject hudObj, menuBar, playObj;
         public const string VersionCode = "100";
 
+        /// <summary>The build's inspector values: the free build, the Japanese build, and the save-key
+        /// export (SerialKey on scene 0).</summary>
+        public static bool Free, Jpn, ExportKeys;
+
         public static void Build(int index)
         {
             if (index == 0) Logo();
@@ -35,6 +39,12 @@ namespace Host
             var logo = Make<LogoScript>("Logo", t);
             logo._alpha.enabled = false;
             logo._alpha.onFinished = logo.LoadScene;
+            // SerialKey writes C:/key.dat: the drive is a folder under the working folder here.
+            if (ExportKeys)
+            {
+                System.IO.Directory.CreateDirectory("C:");
+                Make<SerialKey>("SerialKey", t);
+            }
             root.SetActive(true);
         }
 
@@ -65,6 +75,8 @@ namespace Host
 
             var gmObj = Obj("GM", ui);
             var gm = gmObj.AddComponent<GM>();
+            gm._freeChk = Free;
+            gm._jpnChk = Jpn;
             gm.BgmManager = Obj("BGM", gmObj.transform).AddComponent<AudioSource>();
             gm.SfxManager = Obj("SFX", gmObj.transform).AddComponent<AudioSource>();
             gm.sfxClips = Enumerable.Range(0, 10).Select(i => new AudioClip("sfx" + i)).ToArray();
@@ -461,7 +473,8 @@ namespace Host
                 b._id = i;
                 b._iconName = new[] { "ManaStone", "Cash01" };
                 b._used.gameObject.SetActive(false);
-                Tap(b.gameObject, b.BuyActive, b._btn);
+                // A claim may show an ad too (AdmobManager.RandomShowAd: "quest completion ad").
+                Tap(b.gameObject, () => { b.BuyActive(); gm._AdmobManager.RandomShowAd(); }, b._btn);
             }
             var dq = Make<DQScript>("DailyQuests", w[7].transform);
             dq._boardSet = Enumerable.Range(0, 3).Select(i =>
@@ -471,7 +484,7 @@ namespace Host
                 b._btn.transform.SetParent(b._btnObj.transform, false);
                 b._btnText.transform.SetParent(b._btnObj.transform, false);
                 b._used.gameObject.SetActive(false);
-                Tap(b.gameObject, b.BuyActive, b._btn);
+                Tap(b.gameObject, () => { b.BuyActive(); gm._AdmobManager.RandomShowAd(); }, b._btn);
                 return b.gameObject;
             }).ToArray();
             var archive = Make<ArchiveInfo>("Records", w[7].transform);
@@ -583,7 +596,10 @@ namespace Host
             Tap(auto._Btn, auto.AutoRewardPopUp);
             gm._autoRewObj = auto.gameObject;
             Make<AdMediation>("AdMediation", svc);
-            Make<AdmobManager>("AdmobManager", svc);
+            var admob = Make<AdmobManager>("AdmobManager", svc);
+            admob.rectId = "rect";
+            admob.bannerId = "banner";
+            admob.fullScrId = "interstitial";
             var video = Make<ChestVideoScript>("ChestVideo", svc);
             Tap(video._btn.gameObject, video.BtnActive);
             var pf = Make<PlayFabManager>("PlayFab", svc);

@@ -72,12 +72,11 @@ namespace Game.Tests
         [Fact]
         public void SerialKeyWritesTheEncryptionKeysAsBase64()
         {
-            new World().Boot();
             bool made = !Directory.Exists("C:");
-            Directory.CreateDirectory("C:");
             try
             {
-                new GameObject("Exporter").AddComponent<SerialKey>();
+                // The host's --export-keys on: SerialKey on scene 0.
+                Host.Program.Start(new World().Prefs, exportKeys: true);
                 Assert.Empty(Out.Errors);
                 var bytes = Convert.FromBase64String(File.ReadAllText("C:/key.dat"));
 #pragma warning disable SYSLIB0011

@@ -11,13 +11,12 @@ namespace Game.Tests
     {
         const string Away = "{\"titleData\":{\"ver\":\"100\"},\"serverTimeOffsetSeconds\":172800}";
 
-        // World.Boot with the login server's settings, and the free-build flag set after the game scene's Awake, before its Start.
+        // World.Boot with the login server's settings, of the free build (the host's --free on) or not.
         static World Boot(string prefs = null, string server = null, bool free = false)
         {
             var w = new World(prefs);
-            Program.Start(w.Prefs);
+            Program.Start(w.Prefs, free: free);
             if (server != null) PlayFabClientAPI.UseSettings(server);
-            Loop.SceneBuilder = i => { Scenes.Build(i); if (i == 2) w.GM._freeChk = free; };
             while (Loop.Scene != 2) Loop.Step();
             Loop.Run(1f);
             return w;
@@ -157,7 +156,13 @@ namespace Game.Tests
             w.GM.AddItem(4, 401);
             w.Wait(2.5f);
             w.Tap("ItemPopUp/_btn02");
-            Assert.Contains(Out.Lines, l => l.StartsWith("[ads] interstitial"));
+            System.Func<int> shown = () => Out.Lines.Count(l => l.StartsWith("[ads] interstitial"));
+            Assert.Equal(1, shown());
+            // A quest claim shows one at times (8 %).
+            w.GM.archiveData[3] = 100000;
+            w.Tap("QuestBtn");
+            for (int i = 0; i < 200 && shown() == 1; i++) Assert.True(w.Tap("QuestBoard3"));
+            Assert.Equal(2, shown());
             UM_InAppPurchaseManager.SucceedNextPurchase();
             w.Tap("ShopBtn");
             w.Tap("Shop14");
