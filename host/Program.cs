@@ -74,11 +74,13 @@ namespace Host
             return go;
         }
 
-        /// <summary>A finger on a button: refused while the button is disabled or hidden.</summary>
+        /// <summary>A finger on a button: refused while the button is disabled or hidden, or behind the offline reward popup.</summary>
         public static bool Tap(string name, string method = null, int? arg = null)
         {
             var go = Find(name);
             if (go == null) { Out.Say("tap " + name + ": no such object on screen"); return false; }
+            var popup = GameObject.Find("AutoRewardWindow"); // the reward popup lies over the screen and takes every tap outside it
+            if (popup != null && !popup.GetComponentsInChildren<Transform>().Contains(go.transform)) { Out.Say("tap " + name + ": behind AutoRewardWindow"); return false; }
             var tap = go.GetComponent<Tap>();
             UIButton gate = tap != null ? (method == null ? tap.gate : tap.gates.ElementAtOrDefault(Array.IndexOf(tap.methods, method))) : go.GetComponent<UIButton>();
             if (gate != null && (!gate.isEnabled || !gate.gameObject.activeInHierarchy))

@@ -241,6 +241,9 @@ namespace Game.Tests
                 Assert.True(run == 1 || free > 900);
                 Assert.All(m.autoMnr.Take(m._mnrCnt), a => Assert.Equal(free / (float)m._mnrCnt, a));
                 Assert.InRange(gm._Minerals.userMineral.Sum(), gm.userStorage - m._mnrCnt, gm.userStorage);
+                // The popup lies over the icon: a second tap does not reach it.
+                Assert.False(w.Tap("AutoRewBtn"));
+                Assert.Equal(gold.ToString(), w.Label("HUD/Gold"));
                 // Taken: the icon is gone, so the reward is paid once per return.
                 Assert.True(w.Tap("AutoRewardWindow/OkBtn"));
                 Assert.False(Shown("AutoRewBtn") || Shown("AutoRewardWindow") || Shown("AutoRewardBtn"));
