@@ -52,6 +52,13 @@ public class AdmobManager : MonoBehaviour
         {
             _banner01.Hide();
         };
+        // Each close loads the next interstitial.
+        _fullScreen.OnAdClosed += delegate (object sender, EventArgs e)
+        {
+            AdRequest requestFullScr = new AdRequest.Builder()
+                                                     .Build();
+            _fullScreen.LoadAd(requestFullScr);
+        };
     }
     
     //------------------퀘스트 완료 광고 시청
@@ -77,14 +84,6 @@ public class AdmobManager : MonoBehaviour
         if (EncryptedPlayerPrefs.GetInt("removeAdChk") == 0 && _GM._freeChk == true)
         {
             _fullScreen.Show();
-            // A new handler is added on every call, so after n shows one close fires n reload
-            // requests.
-            _fullScreen.OnAdClosed += delegate (object sender, EventArgs e)
-            {
-            AdRequest requestFullScr = new AdRequest.Builder()
-                                                         .Build();
-            _fullScreen.LoadAd(requestFullScr);
-        };
         }
     }
     public void HideAd01()

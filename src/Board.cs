@@ -197,6 +197,7 @@ public class Board : MonoBehaviour
 							_secondMnr = j;
 							// Setting i to 13 ends the outer loop once a second mineral is found.
 							i = 13;
+							break;
 						}
 					}
 				}

@@ -169,6 +169,7 @@ public class Board_PickAx : MonoBehaviour
 						{
 							_secondMnr = j;
 							i = 13;
+							break;
 						}
 					}
 				}
@@ -201,10 +202,9 @@ public class Board_PickAx : MonoBehaviour
 	{
 		_GM.BtnSound();
 
-		if (_GM.userPickAx[_userItemID] == 0)
+		// The button follows the shown gold, so the real balance is checked here.
+		if (_GM.userPickAx[_userItemID] == 0 && GameData.goldCurrent >= _btnCost00)
 		{
-			// Gold is charged without a balance check here; the button is only enabled when gold
-			// covers the price.
 			GameData.CostGold(_btnCost00);
 			_GM.userPickAx[_userItemID] = 1;
 		}
@@ -212,7 +212,7 @@ public class Board_PickAx : MonoBehaviour
 		{
 			// Costs are truncated to int on subtraction.
 			_Minerals.userMineral[_firstMnr] -= (int)_needMnr[_firstMnr];
-			_Minerals.userMineral[_secondMnr] -= (int)_needMnr[_secondMnr];
+			_Minerals.userMineral[_secondMnr] -= (int)_btnCost02;
 
 			_GM.AddItem(4, _listID);
 			_GM.archiveData[13]++;

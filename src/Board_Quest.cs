@@ -34,9 +34,8 @@ public class Board_Quest : MonoBehaviour {
 
         _questX.text = _GM.archiveData[_Quests.QuestHouseList[_id].type].ToString("N0") + "/" + _value.ToString("N0");
 
-        // The button check reads archiveData at _id while the progress label reads it at the
-        // quest's type, so both indices have to agree for the label and the button to match.
-        if (_GM.archiveData[_id] >= _value) {
+        // The button and the progress label both read archiveData at the quest's type.
+        if (_GM.archiveData[_Quests.QuestHouseList[_id].type] >= _value) {
             _btn.isEnabled = true;
         } else {
             _btn.isEnabled = false;

@@ -246,9 +246,9 @@ public class Board_S : MonoBehaviour {
 
             if (_sum <= _v2) {
                 // The loop stops at each multiple of 1000, so evolving only ever goes through the
-                // single buy button. The cost already added for that stopped step stays in _sum
-                // and is still charged.
+                // single buy button. The cost added for that stopped step is taken back out.
                 if (_GM.soldierLevList[_sID - 1] % 1000 == 0) {
+                    _sum -= _GM.sCOST[_sID - 1];
                     break;
                 } else {
                     _GM.SoldierCost(_sID);//가격 재측정
@@ -300,6 +300,7 @@ public class Board_S : MonoBehaviour {
 
             if (_sum <= _v2) {
                 if (_GM.soldierLevList[_sID - 1] % 1000 == 0) {
+                    _sum -= _GM.sCOST[_sID - 1];
                     break;
                 } else {
                     _GM.SoldierCost(_sID);//가격 재측정

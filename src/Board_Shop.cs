@@ -24,8 +24,8 @@ public class Board_Shop : MonoBehaviour
 		// state are set in BoardUpdate.
 		if (this._ID == 1 || this._ID == 2)
 		{
-			// This only disables the button while the ad is cooling down. The button comes back on
-			// only when BoardUpdate runs, on enable or after a purchase.
+			// The button is off while the ad is cooling down; when the countdown ends, BoardUpdate
+			// turns it back on and resets the label.
 			if (this._GM.adCoolChk[this._ID - 1] == 1)
 			{
 				this._Btn.isEnabled = false;
@@ -33,6 +33,11 @@ public class Board_Shop : MonoBehaviour
 				// For example, 125 s gives 2 * 100 + 5 = 205, shown as "02:05".
 				this._leftTime = (float)((int)((float)this._GM.adCoolLeftTime[this._ID - 1] / 60f)) * 100f + (float)this._GM.adCoolLeftTime[this._ID - 1] % 60f;
 				this._worth.text = ((int)this._leftTime).ToString("00:00");
+			}
+			else if (this._leftTime > 0f)
+			{
+				this._leftTime = 0f;
+				this.BoardUpdate();
 			}
 		}
 		else if (this._ID == 6)

@@ -61,9 +61,8 @@ public class Board_Storage : MonoBehaviour
 		this._needMnr[10] = this._IM.Item_CraftList[this.lcNum].DIAMOND;
 		this._needMnr[11] = this._IM.Item_CraftList[this.lcNum].MITHRIL;
 		this._needMnr[12] = this._IM.Item_CraftList[this.lcNum].ADAMANTIUM;
-		// Picks the first mineral with a positive cost. The inner loop does not stop early, so the
-		// second mineral ends up as the last positive entry after the first. Setting i = 13 then
-		// ends the outer loop.
+		// Picks the first mineral with a positive cost, and the next positive one after it as the
+		// second. Setting i = 13 then ends the outer loop.
 		this._secondMnr = 0;
 		for (int i = 0; i < 13; i++)
 		{
@@ -79,6 +78,7 @@ public class Board_Storage : MonoBehaviour
 					{
 						this._secondMnr = j;
 						i = 13;
+						break;
 					}
 				}
 			}

@@ -43,10 +43,10 @@ public class BossBuffManager : MonoBehaviour
 		this._bossBuffLv = GameData.bossBuffLv;
 		// Past the end of the table, the requirement grows linearly. For example, with 10 entries,
 		// a last entry of 500, a trueBossTierMaxData of 100 and level 12, the requirement is 500 +
-		// 100 * 2 = 700.
+		// 100 * 3 = 800.
 		if (this._bossBuffLv >= this._GM.truebossTierData.Length)
 		{
-			this._tierData = this._GM.truebossTierData[this._GM.truebossTierData.Length - 1] + this._GM.trueBossTierMaxData * (this._bossBuffLv - this._GM.truebossTierData.Length);
+			this._tierData = this._GM.truebossTierData[this._GM.truebossTierData.Length - 1] + this._GM.trueBossTierMaxData * (this._bossBuffLv - this._GM.truebossTierData.Length + 1);
 		}
 		else
 		{

@@ -62,9 +62,8 @@ public class CreditScript : MonoBehaviour {
 				_sameCnt++;
 			}
 		}
-		// Because the array is checked before the new entry is stored, a name needs more than one
-		// earlier copy to be skipped.
-		if(_sameCnt > 1){
+		// The array is checked before the new entry is stored, so one earlier copy skips the name.
+		if(_sameCnt > 0){
 			_ok = true;
 		}
 		return _ok;

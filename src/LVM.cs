@@ -10,7 +10,7 @@ public class LVM : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		_LEVEL = PlayerPrefs.GetInt("_Level");
+		_LEVEL = PlayerPrefs.GetInt("_Level", _LEVEL);
 
 		// With _LEVEL 3: need = 5*9 + 5*3 = 60 and total = 30, since the first term is multiplied
 		// by zero.
@@ -22,11 +22,13 @@ public class LVM : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Only the saved level is raised; _LEVEL itself stays the same until Start runs again.
+		// One level a frame: the threshold grows by this level's need, then the new level's need applies.
 		if(_C_EXP >= _TOTAL_EXP)
 		{
 			_TOTAL_EXP = _TOTAL_EXP + _NEED_EXP;
-			PlayerPrefs.SetInt("_Level", _LEVEL + 1);
+			_LEVEL++;
+			_NEED_EXP = 5 * _LEVEL*_LEVEL + 5 * _LEVEL;
+			PlayerPrefs.SetInt("_Level", _LEVEL);
 			PlayerPrefs.Save();
 		}
 

@@ -76,6 +76,7 @@ public class ObjPoolerScript : MonoBehaviour {
 						{
 							DestroyImmediate(pooledObjects[i]);
 							pooledObjects.RemoveAt(i);
+							break;
 						}
 					}
 				}

@@ -168,7 +168,7 @@ public class SoldierScript : MonoBehaviour {
 		if(!_GM.barrierChk){
 			_sHP -= _dam;
 
-			if(_sHP == _dam && !_sdieChk){
+			if(_sHP <= 0 && !_sdieChk){
 				StartCoroutine(SDie());
 				_sdieChk = true;
 			}	

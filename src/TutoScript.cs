@@ -241,6 +241,11 @@ public class TutoScript : MonoBehaviour
 		_tutoSort++;
 		PlayerPrefs.SetInt("tutoSort_data", _tutoSort);
 		
+		// A step shown without a finger leaves its auto-hide running; it must not close this hint.
+		if(_fingerDisable != null)
+		{
+			StopCoroutine(_fingerDisable);
+		}
 		_fingerDisable = StartCoroutine(FingerSelfDisable());
 		yield return 0;
 	}

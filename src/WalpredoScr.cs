@@ -35,8 +35,13 @@ public class WalpredoScr : MonoBehaviour
 				_textBox.gameObject.SetActive(true);
 				_textBox.color = new Color(0.46f, 0.46f, 0.46f, 1f);
 				_text.text = RandomWalpText();
+				string _idleText = _text.text;
 				yield return new WaitForSeconds(8f);
-				_textBox.gameObject.SetActive(false);
+				// A tutorial or combo line shown meanwhile keeps the bubble.
+				if(_text.text == _idleText)
+				{
+					_textBox.gameObject.SetActive(false);
+				}
 			}
 		
 			yield return new WaitForSeconds(5f);

@@ -68,7 +68,12 @@ namespace Game.Tests
             Assert.Equal(2, gm.getRcpCostX);
             Assert.Equal(2, gm.archiveData[6]);
 
-            // Tier-1 knife and ear recipes: crafted with stone and bronze, or with cash.
+            // Tier-1 knife and ear recipes: crafted with stone and bronze, or with cash. A third mineral
+            // in the knife's row is neither shown nor charged.
+            var im = GameObject.Find("IM").GetComponent<IM>();
+            var knife = im.Item_CraftList[11];
+            knife.IRON = 300;
+            im.Item_CraftList[11] = knife;
             System.Array.Clear(gm.recipeTypeID); System.Array.Clear(gm.recipeTypeTier);
             gm.AddItem(0, 11);
             gm.AddItem(0, 12);

@@ -111,6 +111,11 @@ namespace Game.Tests
             int slow = m.Sum() - before;
             Assert.InRange(slow, 9, 11);
 
+            // A third mineral in the stone pickaxe's row is neither asked for nor charged.
+            var im = GameObject.Find("IM").GetComponent<IM>();
+            var row = im.Item_CraftList[401];
+            row.IRON = 50;
+            im.Item_CraftList[401] = row;
             w.Tap("PickaxBtn");
             Assert.False(w.Tap("PickaxBoard2"));
             GameData.AddGold(500);
@@ -128,6 +133,7 @@ namespace Game.Tests
             w.Wait(0.1f);
             Assert.True(w.Tap("PickaxBoard2"));
             Assert.Equal(new[] { 2, 3 }, w.GM.userPickAx.Take(2));
+            Assert.Equal(new[] { 0, 0, 1000 }, m.Take(3));
             Assert.Equal(1, w.GM.pickAxEquipNum);
             Assert.Equal("1.5/sec", w.Label("ItemPopUp/_levLable"));
             Assert.Equal(1.5f, miner._minerAnim.speed);
@@ -138,6 +144,19 @@ namespace Game.Tests
             before = m.Sum();
             w.Wait(10);
             Assert.InRange(m.Sum() - before, 14, 16);
+
+            // A recipe of stone alone (the bronze pickaxe's row made so) takes its stone once.
+            row = im.Item_CraftList[402];
+            row.STONE = 300; row.BRONZE = 0; row.IRON = 0;
+            im.Item_CraftList[402] = row;
+            GameData.AddGold(5000);
+            w.GM.UIRefresh();
+            w.Tap("PickaxBtn");
+            Assert.True(w.Tap("PickaxBoard3"));
+            m[0] = 300; m[1] = 0; m[2] = 1000;
+            w.Wait(0.1f);
+            Assert.True(w.Tap("PickaxBoard3"));
+            Assert.Equal(new[] { 0, 0, 1000 }, m.Take(3));
         }
 
         [Fact]

@@ -30,6 +30,16 @@ namespace Game.Tests
             again.Tap("QuestBtn");
             Assert.True(again.Tap("QuestBoard3"));
             Assert.Equal("40/80", again.Label("QuestBoard3/_questX"));
+
+            // A quest counts the record of its type, for its label and its button alike.
+            var quests = GameObject.Find("IM").GetComponent<Quests>();
+            var q = quests.QuestHouseList[4];
+            q.type = 5;
+            quests.QuestHouseList[4] = q;
+            again.GM.archiveData[4] = 1000;
+            again.Tap("QuestBtn");
+            Assert.Equal("0/10", again.Label("QuestBoard4/_questX"));
+            Assert.False(again.Tap("QuestBoard4"));
             Assert.Empty(again.Errors);
         }
 
@@ -104,6 +114,14 @@ namespace Game.Tests
             Assert.Equal(5.5, (double)w.GM.userAttack, 3);
             Assert.Equal("True boss kills 1/3", w.Label("BossWindow/_progressTxt"));
             Assert.False(w.Tap("BossWindow/_bossBuffBtn"));
+
+            // Past the table's last requirement (55 kills, level 10) each level needs 10 kills more.
+            GameData.AddTrueBossKillCnt(54);
+            w.Tap("BossBtn");
+            for (int i = 0; i < 9; i++) Assert.True(w.Tap("BossWindow/_bossBuffBtn"));
+            Assert.Equal("True boss kills 55/65", w.Label("BossWindow/_progressTxt"));
+            Assert.False(w.Tap("BossWindow/_bossBuffBtn"));
+            Assert.Equal(10, GameData.bossBuffLv);
         }
 
         [Fact]

@@ -10,6 +10,14 @@ namespace Game.Tests
     {
         internal static void Near(double expected, BigNumber actual, int digits = 9) { Assert.Equal(1, (double)actual / expected, digits); }
 
+        /// <summary>Gold for soldier 1's levels from..to-1 at 50 * 1.07^level each.</summary>
+        static double Paid(int from, int to)
+        {
+            double paid = 0;
+            for (int l = from; l < to; l++) paid += 50 * Math.Pow(1.07, l);
+            return paid;
+        }
+
         /// <summary>Game seconds until the condition holds (fails past max).</summary>
         internal static float Until(World w, Func<bool> done, float max)
         {
@@ -61,6 +69,17 @@ namespace Game.Tests
             Assert.InRange(Until(w, () => !s._sdieChk, 8), gm.sRT[0], gm.sRT[0] + 1);
             Assert.Equal(gm.sHPMax[0], s._sHP);
             Assert.True(s.transform.localPosition.x < -400);
+
+            // A hit that leaves as much HP as it took is survived (one in twenty is a crit of double damage).
+            bool hit = false;
+            for (int i = 0; i < 3 && !hit; i++)
+            {
+                Until(w, () => !s._sdieChk, 8);
+                s._sHP = 20;
+                s.SendMessage("Damaged", (BigNumber)10);
+                hit = s._sHP > 0;
+            }
+            Assert.False(s._sdieChk);
             Assert.Empty(w.Errors);
         }
 
@@ -81,16 +100,19 @@ namespace Game.Tests
 
             BigNumber gold = GameData.goldCurrent;
             Assert.True(w.Tap("SoldierBoard1", "Buy10"));
-            double paid = 0;
-            for (int l = 5; l < 15; l++) paid += 50 * Math.Pow(1.07, l);
             Assert.Equal(15, gm.soldierLevList[0]);
-            Near(paid, gold - GameData.goldCurrent);
+            Near(Paid(5, 15), gold - GameData.goldCurrent);
 
-            // Bulk buys stop at level 1000; the next single buy evolves and clears the skill slots.
+            // Bulk buys stop at level 1000 and pay only the levels gained; the next single buy evolves
+            // and clears the skill slots.
             GameData.AddGold(1e35);
             gm.UIRefresh();
-            for (int i = 0; i < 10; i++) w.Tap("SoldierBoard1", "Buy100");
+            for (int i = 0; i < 9; i++) w.Tap("SoldierBoard1", "Buy100");
+            for (int i = 0; i < 8; i++) w.Tap("SoldierBoard1", "Buy10");
+            gold = GameData.goldCurrent;
+            w.Tap("SoldierBoard1", "Buy10");
             Assert.Equal(1000, gm.soldierLevList[0]);
+            Near(Paid(995, 1000), gold - GameData.goldCurrent);
             Assert.Equal(5, gm.sSkillCnt[0]);
             Assert.Equal("Evolve", w.Label("SoldierBoard1/_btnText"));
             w.Tap("SoldierBoard1");
@@ -109,6 +131,17 @@ namespace Game.Tests
             w.Tap("SoldierBoard1", "InfoAct");
             w.Tap("SoldierInfo/RetireBtn");
             Assert.NotNull(Program.Find("Soldier1"));
+
+            GameData.AddGold(1e63);
+            w.GM.UIRefresh();
+            w.Wait(0.1f);
+            for (int i = 0; i < 4; i++) w.Tap("SoldierBoard1");
+            for (int i = 0; i < 9; i++) w.Tap("SoldierBoard1", "Buy100");
+            int from = w.GM.soldierLevList[0];
+            gold = GameData.goldCurrent;
+            Assert.True(w.Tap("SoldierBoard1", "Buy100"));
+            Assert.Equal(2000, w.GM.soldierLevList[0]);
+            Near(Paid(from, 2000), gold - GameData.goldCurrent);
         }
 
         [Fact]
