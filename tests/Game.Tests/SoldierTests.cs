@@ -132,6 +132,7 @@ namespace Game.Tests
             w.Tap("SoldierInfo/RetireBtn");
             Assert.NotNull(Program.Find("Soldier1"));
 
+            // The x100 buy stops at level 2000 the same way; quick presses bring out the bulk buttons.
             GameData.AddGold(1e63);
             w.GM.UIRefresh();
             w.Wait(0.1f);
