@@ -316,7 +316,7 @@ public class Board : MonoBehaviour
 	public void BuyByCash()
 	{
 		_GM.tempItemId = _id;
-		UIWindow.GetWindow(13).ShowAlternative();
+		UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 		_GM._BuyCashTemScr.BoardUpdate(7, _name.text, _needCash);
 		_GM.BtnSound();
 	}

@@ -290,13 +290,13 @@ public class Board_Char : MonoBehaviour
 		if (_cID == 9)
 		{
 			_GM.BtnSound();
-			UIWindow.GetWindow(13).ShowAlternative();
+			UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 			_GM._BuyCashTemScr.BoardUpdate(1, _name.text, (int)_GM.charCost[_cID - 1]);
 		}
 		else if (_cID == 2)
 		{
 			_GM.BtnSound();
-			UIWindow.GetWindow(13).ShowAlternative();
+			UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 			_GM._BuyCashTemScr.BoardUpdate(8, _name.text, (int)_GM.charCost[_cID - 1]);
 		}
 		else

@@ -142,7 +142,7 @@ public class Board_SCraft : MonoBehaviour {
         } else {
             // This only opens the confirmation window. The actual payment and level-up happen in
             // the cash purchase window.
-            UIWindow.GetWindow(13).ShowAlternative();
+            UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
             _GM._BuyCashTemScr.BoardUpdate(100 + _id, _GM._LngScr.LocalTextDataList(523 + _id), (int)_needCash);
         }
 

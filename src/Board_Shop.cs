@@ -411,7 +411,7 @@ public class Board_Shop : MonoBehaviour
 			}
 			else
 			{
-				UIWindow.GetWindow(13).ShowAlternative();
+				UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 				// IDs 3, 4 and 15 map to reward IDs 2, 3 and 14.
 				this._GM._BuyCashTemScr.BoardUpdate(this._ID - 1, this._name.text, this._GM.shopPay[this._ID - 1]);
 			}
@@ -435,7 +435,7 @@ public class Board_Shop : MonoBehaviour
 			}
 			else
 			{
-				UIWindow.GetWindow(13).ShowAlternative();
+				UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 				// Auto attack is reward ID 4.
 				this._GM._BuyCashTemScr.BoardUpdate(4, this._name.text, this._GM.shopPay[this._ID - 1]);
 			}
@@ -447,7 +447,7 @@ public class Board_Shop : MonoBehaviour
 			}
 			else
 			{
-				UIWindow.GetWindow(13).ShowAlternative();
+				UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 				// Red miner is reward ID 5.
 				this._GM._BuyCashTemScr.BoardUpdate(5, this._name.text, this._GM.shopPay[this._ID - 1]);
 			}
@@ -459,7 +459,7 @@ public class Board_Shop : MonoBehaviour
 			}
 			else
 			{
-				UIWindow.GetWindow(13).ShowAlternative();
+				UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 				// Reward ID 6 resets skills.
 				this._GM._BuyCashTemScr.BoardUpdate(6, this._name.text, this._GM.shopPay[this._ID - 1]);
 			}
@@ -496,7 +496,7 @@ public class Board_Shop : MonoBehaviour
 			}
 			else
 			{
-				UIWindow.GetWindow(13).ShowAlternative();
+				UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 				// Gold boost is reward ID 10.
 				this._GM._BuyCashTemScr.BoardUpdate(10, this._name.text, this._GM.shopPay[this._ID - 1]);
 			}

@@ -144,7 +144,7 @@ public class BuyCashTemScr : MonoBehaviour
 		}
 		this._GM.UIRefresh();
 		// The window closes after every reward branch, including ones that granted nothing.
-		UIWindow.GetWindow(13).HideAlternative();
+		UIWindow.GetWindow(UIWindow.WindowID.NeedCash).HideAlternative();
 	}
 
 	public GM _GM;

@@ -37,7 +37,7 @@ public class ChestVideoScript : MonoBehaviour {
 	}
 	
 	public void BtnActive(){//버튼 누르면 팝업창.
-		UIWindow.GetWindow(13).ShowAlternative();
+		UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative();
 		_GM._BuyCashTemScr.BoardUpdate(15, _GM._LngScr.LocalTextDataList(508), 0);//광고 캐시 보상 명시
 		Debug.Log("chest btn active");
 	}

@@ -105,7 +105,7 @@ public class GetRandom : MonoBehaviour
 		}
 		else if(GameData.cashCurrent>= _GM.getCompCost)
 		{
-			UIWindow.GetWindow((int)UIWindow.WindowID.NeedCash).ShowAlternative ();
+			UIWindow.GetWindow(UIWindow.WindowID.NeedCash).ShowAlternative ();
 			_GM._BuyCashTemScr.BoardUpdate(0, _GM._LngScr.LocalTextDataList (6), _GM.getCompCost);
 		}
 	}	
