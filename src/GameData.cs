@@ -6,28 +6,28 @@ public class GameData
 	{
 		get
 		{
-			float single;
+			float cash;
 			if (!EncryptedPlayerPrefs.HasKey("cash_data"))
 			{
-				single = 0f;
+				cash = 0f;
 			}
 			else if (EncryptedPlayerPrefs.GetFloat("cash_data") != 0f)
 			{
 				if (EncryptedPlayerPrefs.GetFloat("cash_data", 0f) == 0f)
 				{
 					Application.Quit();
-					single = 0f;
+					cash = 0f;
 				}
 				else
 				{
-					single = EncryptedPlayerPrefs.GetFloat("cash_data");
+					cash = EncryptedPlayerPrefs.GetFloat("cash_data");
 				}
 			}
 			else
 			{
-				single = 0f;
+				cash = 0f;
 			}
-			return single;
+			return cash;
 		}
 	}
 
@@ -35,20 +35,20 @@ public class GameData
 	{
 		get
 		{
-			bool flag;
+			bool liked;
 			if (!PlayerPrefs.HasKey("faceLikeChk_data"))
 			{
-				flag = false;
+				liked = false;
 			}
 			else if (PlayerPrefs.GetInt("faceLikeChk_data") == 1)
 			{
-				flag = true;
+				liked = true;
 			}
 			else
 			{
-				flag = false;
+				liked = false;
 			}
-			return flag;
+			return liked;
 		}
 	}
 
@@ -56,32 +56,32 @@ public class GameData
 	{
 		get
 		{
-			BigNumber empty;
+			BigNumber gold;
 			if (!EncryptedPlayerPrefs.HasKey("gold_data"))
 			{
-				empty = (BigNumber)0;
+				gold = 0;
 			}
 			else if (EncryptedPlayerPrefs.GetString("gold_data").Length != 0)
 			{
 				if (EncryptedPlayerPrefs.GetString("gold_data", string.Empty) == string.Empty)
 				{
 					Application.Quit();
-					empty = (BigNumber)0;
+					gold = 0;
 				}
-				else if ((BigNumber)EncryptedPlayerPrefs.GetString("gold_data") >= (BigNumber)0)
+				else if ((BigNumber)EncryptedPlayerPrefs.GetString("gold_data") >= 0)
 				{
-					empty = (BigNumber)EncryptedPlayerPrefs.GetString("gold_data");
+					gold = (BigNumber)EncryptedPlayerPrefs.GetString("gold_data");
 				}
 				else
 				{
-					empty = (BigNumber)0;
+					gold = 0;
 				}
 			}
 			else
 			{
-				empty = (BigNumber)0;
+				gold = 0;
 			}
-			return empty;
+			return gold;
 		}
 	}
 
@@ -89,28 +89,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int total;
 			if (!EncryptedPlayerPrefs.HasKey("totalFloor_data"))
 			{
-				int32 = 1;
+				total = 1;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("totalFloor_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("totalFloor_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 1;
+					total = 1;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("totalFloor_data");
+					total = EncryptedPlayerPrefs.GetInt("totalFloor_data");
 				}
 			}
 			else
 			{
-				int32 = 1;
+				total = 1;
 			}
-			return int32;
+			return total;
 		}
 	}
 
@@ -118,28 +118,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int count;
 			if (!EncryptedPlayerPrefs.HasKey("floorNum_data"))
 			{
-				int32 = 1;
+				count = 1;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("floorNum_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("floorNum_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 1;
+					count = 1;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("floorNum_data");
+					count = EncryptedPlayerPrefs.GetInt("floorNum_data");
 				}
 			}
 			else
 			{
-				int32 = 1;
+				count = 1;
 			}
-			return int32;
+			return count;
 		}
 	}
 
@@ -147,28 +147,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int best;
 			if (!EncryptedPlayerPrefs.HasKey("bestFloor_data"))
 			{
-				int32 = 1;
+				best = 1;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("bestFloor_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("bestFloor_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 1;
+					best = 1;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("bestFloor_data");
+					best = EncryptedPlayerPrefs.GetInt("bestFloor_data");
 				}
 			}
 			else
 			{
-				int32 = 1;
+				best = 1;
 			}
-			return int32;
+			return best;
 		}
 	}
 
@@ -176,28 +176,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int level;
 			if (!EncryptedPlayerPrefs.HasKey("bossBuffLv_data"))
 			{
-				int32 = 0;
+				level = 0;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("bossBuffLv_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("bossBuffLv_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 0;
+					level = 0;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("bossBuffLv_data");
+					level = EncryptedPlayerPrefs.GetInt("bossBuffLv_data");
 				}
 			}
 			else
 			{
-				int32 = 0;
+				level = 0;
 			}
-			return int32;
+			return level;
 		}
 	}
 
@@ -205,20 +205,20 @@ public class GameData
 	{
 		get
 		{
-			bool flag;
+			bool jpn;
 			if (!PlayerPrefs.HasKey("jpnChk_data"))
 			{
-				flag = false;
+				jpn = false;
 			}
 			else if (PlayerPrefs.GetInt("jpnChk_data") == 1)
 			{
-				flag = true;
+				jpn = true;
 			}
 			else
 			{
-				flag = false;
+				jpn = false;
 			}
-			return flag;
+			return jpn;
 		}
 	}
 
@@ -226,28 +226,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int stones;
 			if (!EncryptedPlayerPrefs.HasKey("manaStone_data"))
 			{
-				int32 = 0;
+				stones = 0;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("manaStone_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("manaStone_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 0;
+					stones = 0;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("manaStone_data");
+					stones = EncryptedPlayerPrefs.GetInt("manaStone_data");
 				}
 			}
 			else
 			{
-				int32 = 0;
+				stones = 0;
 			}
-			return int32;
+			return stones;
 		}
 	}
 
@@ -255,28 +255,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int keys;
 			if (!EncryptedPlayerPrefs.HasKey("randomCompKey_data"))
 			{
-				int32 = 0;
+				keys = 0;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("randomCompKey_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("randomCompKey_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 0;
+					keys = 0;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("randomCompKey_data");
+					keys = EncryptedPlayerPrefs.GetInt("randomCompKey_data");
 				}
 			}
 			else
 			{
-				int32 = 0;
+				keys = 0;
 			}
-			return int32;
+			return keys;
 		}
 	}
 
@@ -284,28 +284,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int keys;
 			if (!EncryptedPlayerPrefs.HasKey("randomRecipeKey_data"))
 			{
-				int32 = 0;
+				keys = 0;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("randomRecipeKey_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("randomRecipeKey_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 0;
+					keys = 0;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("randomRecipeKey_data");
+					keys = EncryptedPlayerPrefs.GetInt("randomRecipeKey_data");
 				}
 			}
 			else
 			{
-				int32 = 0;
+				keys = 0;
 			}
-			return int32;
+			return keys;
 		}
 	}
 
@@ -313,28 +313,28 @@ public class GameData
 	{
 		get
 		{
-			int int32;
+			int kills;
 			if (!EncryptedPlayerPrefs.HasKey("trueBossKillCnt_data"))
 			{
-				int32 = 0;
+				kills = 0;
 			}
 			else if (EncryptedPlayerPrefs.GetInt("trueBossKillCnt_data") != 0)
 			{
 				if (EncryptedPlayerPrefs.GetInt("trueBossKillCnt_data", 0) == 0)
 				{
 					Application.Quit();
-					int32 = 0;
+					kills = 0;
 				}
 				else
 				{
-					int32 = EncryptedPlayerPrefs.GetInt("trueBossKillCnt_data");
+					kills = EncryptedPlayerPrefs.GetInt("trueBossKillCnt_data");
 				}
 			}
 			else
 			{
-				int32 = 0;
+				kills = 0;
 			}
-			return int32;
+			return kills;
 		}
 	}
 
@@ -442,7 +442,7 @@ public class GameData
 
 	public static void AddCash(int _amount)
 	{
-		EncryptedPlayerPrefs.SetFloat("cash_data", GameData.cashCurrent + (float)_amount);
+		EncryptedPlayerPrefs.SetFloat("cash_data", GameData.cashCurrent + _amount);
 		GM.cashUI_Static.text = GameData.cashCurrent.ToString();
 	}
 
@@ -463,7 +463,7 @@ public class GameData
 
 	public static void AddGold(BigNumber _amount)
 	{
-		if (_amount > (BigNumber)0)
+		if (_amount > 0)
 		{
 			EncryptedPlayerPrefs.SetString("gold_data", (GameData.goldCurrent + _amount).ToStringForSave());
 		}
