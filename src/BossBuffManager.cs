@@ -21,25 +21,25 @@ public class BossBuffManager : MonoBehaviour
 	public void BossInfoRefresh()
 	{
 		this._trueBossKillCnt = GameData.trueBossKillCnt;
-		float num = 0f;
-		int num2 = this._GM.TrueBossTier();
-		// Tier 1 is handled on its own because there is no lower boundary at index num2 - 2. For
+		float fill = 0f;
+		int tier = this._GM.TrueBossTier();
+		// Tier 1 is handled on its own because there is no lower boundary at index tier - 2. For
 		// example, with 5 kills and a first boundary of 10, the fill is 0.1 + 0.5 * 0.1 = 0.15.
-		if (num2 == 1)
+		if (tier == 1)
 		{
-			num = (float)num2 * 0.1f + (float)this._trueBossKillCnt / (float)this._GM.truebossTierData[num2 - 1] * 0.1f;
+			fill = tier * 0.1f + (float)this._trueBossKillCnt / this._GM.truebossTierData[tier - 1] * 0.1f;
 		}
-		else if (num2 < 10)
+		else if (tier < 10)
 		{
 			// Each tier fills one tenth of the gauge, in proportion to the kills within that
 			// tier's band.
-			num = (float)num2 * 0.1f + (float)(this._trueBossKillCnt - this._GM.truebossTierData[num2 - 2]) / (float)(this._GM.truebossTierData[num2 - 1] - this._GM.truebossTierData[num2 - 2]) * 0.1f;
+			fill = tier * 0.1f + (float)(this._trueBossKillCnt - this._GM.truebossTierData[tier - 2]) / (this._GM.truebossTierData[tier - 1] - this._GM.truebossTierData[tier - 2]) * 0.1f;
 		}
-		else if (num2 >= 10)
+		else if (tier >= 10)
 		{
-			num = 1f;
+			fill = 1f;
 		}
-		this.bossBuffGuageUITop.fillAmount = num;
+		this.bossBuffGuageUITop.fillAmount = fill;
 		this._bossBuffLv = GameData.bossBuffLv;
 		// Past the end of the table, the requirement grows linearly. For example, with 10 entries,
 		// a last entry of 500, a trueBossTierMaxData of 100 and level 12, the requirement is 500 +
@@ -76,7 +76,7 @@ public class BossBuffManager : MonoBehaviour
 		}
 		else
 		{
-			this._prsGuageTop.fillAmount = (float)this._trueBossKillCnt / (float)this._tierData;
+			this._prsGuageTop.fillAmount = (float)this._trueBossKillCnt / this._tierData;
 			Debug.Log(this._prsGuageTop.fillAmount);
 		}
 	}

@@ -43,11 +43,11 @@ public class BuyCashTemScr : MonoBehaviour
 	{
 		if (this.id == 0)
 		{
-			int num = this._GM.RandomItemTier();
-			int id = this._GM.RandomGetItem(num);
-			this._GM.AddItem(1, id);
+			int tier = this._GM.RandomItemTier();
+			int itemId = this._GM.RandomGetItem(tier);
+			this._GM.AddItem(1, itemId);
 			this._GM.archiveData[7]++;
-			this._GM.googleAnalytics.LogEvent("use", "getComp", "totalFloor", (long)GameData.totalFloor);
+			this._GM.googleAnalytics.LogEvent("use", "getComp", "totalFloor", GameData.totalFloor);
 		}
 		else if (this.id == 1)
 		{
