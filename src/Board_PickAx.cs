@@ -108,10 +108,10 @@ public class Board_PickAx : MonoBehaviour
 
 	void OnEnable()
 	{
-		LC2();
+		BoardUpdate();
 	}
 
-	void LC2()
+	void BoardUpdate()
 	{
 		//자신 タイトル
 		_name.text = _GM._LngScr.LocalTextDataList(202 + _listID);
@@ -223,7 +223,7 @@ public class Board_PickAx : MonoBehaviour
 		// Refresh only while visible; OnEnable redraws the row anyway when it comes back.
 		if(gameObject.activeInHierarchy)
 		{
-			LC2();
+			BoardUpdate();
 		}
 
 		_GM.UIRefresh();

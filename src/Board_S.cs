@@ -86,26 +86,26 @@ public class Board_S : MonoBehaviour {
     }
 
     public void BoardUpdate() {
-        int a = _sID - 1;
+        int _idx = _sID - 1;
 
         _name.text = _GM._LngScr.LocalTextDataList(300 + _sID);
-        _levText.text = "Lv. " + _GM.soldierLevList[a].ToString();
-        _worth.text = _GM.sCOST[a].ToString();
+        _levText.text = "Lv. " + _GM.soldierLevList[_idx].ToString();
+        _worth.text = _GM.sCOST[_idx].ToString();
 
         _conText.text = _GM._LngScr.LocalTextDataList(8) + " : " + _GM.sATK[_sID - 1].ToString() +
-            "\n" + _GM._LngScr.LocalTextDataList(9) + " : " + _GM.sHPMax[a].ToString() +
-            "\n" + _GM._LngScr.LocalTextDataList(10) + " : " + _GM.sMOV[a].ToString("0.0") +
-            "\n" + _GM._LngScr.LocalTextDataList(11) + " : " + _GM.sRT[a].ToString("0.0") + _GM._LngScr.LocalTextDataList(12);
+            "\n" + _GM._LngScr.LocalTextDataList(9) + " : " + _GM.sHPMax[_idx].ToString() +
+            "\n" + _GM._LngScr.LocalTextDataList(10) + " : " + _GM.sMOV[_idx].ToString("0.0") +
+            "\n" + _GM._LngScr.LocalTextDataList(11) + " : " + _GM.sRT[_idx].ToString("0.0") + _GM._LngScr.LocalTextDataList(12);
 
 
         // Level 0 shows the hire label. Any other multiple of 1000 shows the evolve label in the
         // same gold colours.
-        if (_GM.soldierLevList[a] == 0) {
+        if (_GM.soldierLevList[_idx] == 0) {
             _btnText.text = _GM._LngScr.LocalTextDataList(16);
             _Btn.defaultColor = new Color(1f, 0.8039216f, 0f, 1f);
             _Btn.disabledColor = new Color(0.7f, 0.8039216f, 0f, 1f);
             _Btn.pressed = new Color(0.85f, 0.8039216f, 0f, 1f);
-        } else if (_GM.soldierLevList[a] % 1000 == 0) {
+        } else if (_GM.soldierLevList[_idx] % 1000 == 0) {
             _btnText.text = _GM._LngScr.LocalTextDataList(354);
             _Btn.defaultColor = new Color(1f, 0.8039216f, 0f, 1f);
             _Btn.disabledColor = new Color(0.7f, 0.8039216f, 0f, 1f);
@@ -119,15 +119,15 @@ public class Board_S : MonoBehaviour {
 
         // After evolving, the shown level drops 1000 for each evolution, for example level 2345
         // with 2 evolutions shows Lv. 345. From two evolutions on the text turns red.
-        if (_GM.sEvolutionList[a] == 1) {
-            _levText.text = "Lv. " + (_GM.soldierLevList[a] - _GM.sEvolutionList[_sID - 1] * 1000).ToString();
+        if (_GM.sEvolutionList[_idx] == 1) {
+            _levText.text = "Lv. " + (_GM.soldierLevList[_idx] - _GM.sEvolutionList[_sID - 1] * 1000).ToString();
             _levText.color = new Color(1f, 0.9294118f, 0f, 1f);
         } else if (_GM.sEvolutionList[_sID - 1] > 1) {
-            _levText.text = "Lv. " + (_GM.soldierLevList[a] - _GM.sEvolutionList[_sID - 1] * 1000).ToString();
+            _levText.text = "Lv. " + (_GM.soldierLevList[_idx] - _GM.sEvolutionList[_sID - 1] * 1000).ToString();
             _levText.color = new Color(1f, 0f, 0f, 1f);
         }
 
-        SSkillIcon(a);
+        SSkillIcon(_idx);
     }
 
     private void SSkillIcon(int _id) {
@@ -236,15 +236,15 @@ public class Board_S : MonoBehaviour {
         // Bulk buying adds up costs against a snapshot of the gold and charges the whole total
         // once after the loop.
         BigNumber _sum = 0;
-        BigNumber _v2 = GameData.goldCurrent;
-        int a = 0;
+        BigNumber _gold = GameData.goldCurrent;
+        int _cnt = 0;
 
         for (int b = 0; b < 10; b++) {
             // The cost is added before SoldierCost recomputes it, so each level is charged at the
             // price in effect before that level.
             _sum += _GM.sCOST[_sID - 1];
 
-            if (_sum <= _v2) {
+            if (_sum <= _gold) {
                 // The loop stops at each multiple of 1000, so evolving only ever goes through the
                 // single buy button. The cost added for that stopped step is taken back out.
                 if (_GM.soldierLevList[_sID - 1] % 1000 == 0) {
@@ -264,11 +264,11 @@ public class Board_S : MonoBehaviour {
                 break;
             }
 
-            a++;
+            _cnt++;
         }
 
         // If no level was gained, the charge is cleared to nothing.
-        if (a == 0) {
+        if (_cnt == 0) {
             _sum = 0;
         }
 
@@ -284,7 +284,7 @@ public class Board_S : MonoBehaviour {
         }
         _SSInfo.InfoUpdate(_sID - 1);
 
-        Debug.Log(a);
+        Debug.Log(_cnt);
         Debug.Log(_sum.ToString());
     }
 
@@ -292,13 +292,13 @@ public class Board_S : MonoBehaviour {
         _GM.BtnSound();
         // Same as Buy10, with up to 100 levels.
         BigNumber _sum = 0;
-        BigNumber _v2 = GameData.goldCurrent;
-        int a = 0;
+        BigNumber _gold = GameData.goldCurrent;
+        int _cnt = 0;
 
         for (int b = 0; b < 100; b++) {
             _sum += _GM.sCOST[_sID - 1];
 
-            if (_sum <= _v2) {
+            if (_sum <= _gold) {
                 if (_GM.soldierLevList[_sID - 1] % 1000 == 0) {
                     _sum -= _GM.sCOST[_sID - 1];
                     break;
@@ -314,10 +314,10 @@ public class Board_S : MonoBehaviour {
                 break;
             }
 
-            a++;
+            _cnt++;
         }
 
-        if (a == 0) {
+        if (_cnt == 0) {
             _sum = 0;
         }
 
@@ -333,7 +333,7 @@ public class Board_S : MonoBehaviour {
         }
         _SSInfo.InfoUpdate(_sID - 1);
 
-        Debug.Log(a);
+        Debug.Log(_cnt);
         Debug.Log(_sum.ToString());
     }
 

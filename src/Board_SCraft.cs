@@ -54,9 +54,9 @@ public class Board_SCraft : MonoBehaviour {
     }
 
     public void BoardUpdate() {
-        int a = _GM.sCraftLev[_id - 1];
+        int _lev = _GM.sCraftLev[_id - 1];
 
-        _levLabel.text = "LV. " + a.ToString() + "/" + _SpecialCrafts.SpecialCraftList[_id].levLimit;
+        _levLabel.text = "LV. " + _lev.ToString() + "/" + _SpecialCrafts.SpecialCraftList[_id].levLimit;
 
         _mnrType = _SpecialCrafts.SpecialCraftList[_id].mnrType;
 
@@ -65,12 +65,12 @@ public class Board_SCraft : MonoBehaviour {
         if (_eventChk) {
             _cont.text = _GM._LngScr.LocalTextDataList(533 + _id);
         } else {
-            if (a >= _SpecialCrafts.SpecialCraftList[_id].levLimit) {
+            if (_lev >= _SpecialCrafts.SpecialCraftList[_id].levLimit) {
                 _cont.text = _GM._LngScr.LocalTextDataList(533 + _id) +
-                 "\n: +" + ((_SpecialCrafts.SpecialCraftList[_id].stat * a) * 100).ToString() + "%";
+                 "\n: +" + ((_SpecialCrafts.SpecialCraftList[_id].stat * _lev) * 100).ToString() + "%";
             } else {
                 _cont.text = _GM._LngScr.LocalTextDataList(533 + _id) +
-                   "\n: +" + ((_SpecialCrafts.SpecialCraftList[_id].stat * a) * 100).ToString() + "% (+" + ((_SpecialCrafts.SpecialCraftList[_id].stat) * 100).ToString() + "%)";
+                   "\n: +" + ((_SpecialCrafts.SpecialCraftList[_id].stat * _lev) * 100).ToString() + "% (+" + ((_SpecialCrafts.SpecialCraftList[_id].stat) * 100).ToString() + "%)";
             }
         }
 
@@ -80,7 +80,7 @@ public class Board_SCraft : MonoBehaviour {
             _mnr01.spriteName = (_mnrType + 1).ToString();
         }
 
-        if (a >= _SpecialCrafts.SpecialCraftList[_id].levLimit) {
+        if (_lev >= _SpecialCrafts.SpecialCraftList[_id].levLimit) {
             _maxChk = true;
             _btn01.isEnabled = false;
             _btn02.isEnabled = false;
@@ -94,8 +94,8 @@ public class Board_SCraft : MonoBehaviour {
             // Each level adds 1,000,000 minerals and 100 cash to the base cost. For example, at
             // level 2 with a base of 500 minerals and 30 cash, the cost is 2,000,500 minerals and
             // 230 cash.
-            _needMnr = a * 1000000 + _SpecialCrafts.SpecialCraftList[_id].needMnr;
-            _needCash = a * 100 + _SpecialCrafts.SpecialCraftList[_id].cash;
+            _needMnr = _lev * 1000000 + _SpecialCrafts.SpecialCraftList[_id].needMnr;
+            _needCash = _lev * 100 + _SpecialCrafts.SpecialCraftList[_id].cash;
 
             // Amounts below 100000 are shown as the plain number, and larger ones use the
             // BigNumber format.
