@@ -31,7 +31,7 @@ public class Board_Shop : MonoBehaviour
 				this._Btn.isEnabled = false;
 				// Packs minutes and seconds into one number so that "00:00" prints it as mm:ss.
 				// For example, 125 s gives 2 * 100 + 5 = 205, shown as "02:05".
-				this._leftTime = (float)((int)((float)this._GM.adCoolLeftTime[this._ID - 1] / 60f)) * 100f + (float)this._GM.adCoolLeftTime[this._ID - 1] % 60f;
+				this._leftTime = (int)(this._GM.adCoolLeftTime[this._ID - 1] / 60f) * 100f + this._GM.adCoolLeftTime[this._ID - 1] % 60f;
 				this._worth.text = ((int)this._leftTime).ToString("00:00");
 			}
 			else if (this._leftTime > 0f)
@@ -45,7 +45,7 @@ public class Board_Shop : MonoBehaviour
 			if (this._GM.autoAtkChk == 1)
 			{
 				this._Btn.isEnabled = false;
-				this._leftTime = (float)((int)((float)this._GM.autoAtkLeftTime / 60f)) * 100f + (float)this._GM.autoAtkLeftTime % 60f;
+				this._leftTime = (int)(this._GM.autoAtkLeftTime / 60f) * 100f + this._GM.autoAtkLeftTime % 60f;
 				this._worth.text = ((int)this._leftTime).ToString("00:00");
 			}
 			else
@@ -59,7 +59,7 @@ public class Board_Shop : MonoBehaviour
 			if (this._GM.redMinerChk == 1)
 			{
 				this._Btn.isEnabled = false;
-				this._leftTime = (float)((int)((float)this._GM.redMinerLeftTime / 60f)) * 100f + (float)this._GM.redMinerLeftTime % 60f;
+				this._leftTime = (int)(this._GM.redMinerLeftTime / 60f) * 100f + this._GM.redMinerLeftTime % 60f;
 				this._worth.text = ((int)this._leftTime).ToString("00:00");
 			}
 			else
@@ -98,7 +98,7 @@ public class Board_Shop : MonoBehaviour
 			if (this._GM.goldBoostChk == 1)
 			{
 				this._Btn.isEnabled = false;
-				this._leftTime = (float)((int)((float)this._GM.goldBoostLeftTime / 60f)) * 100f + (float)this._GM.goldBoostLeftTime % 60f;
+				this._leftTime = (int)(this._GM.goldBoostLeftTime / 60f) * 100f + this._GM.goldBoostLeftTime % 60f;
 				this._worth.text = ((int)this._leftTime).ToString("00:00");
 			}
 			else
