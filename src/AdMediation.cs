@@ -171,17 +171,17 @@ public class AdMediation : MonoBehaviour
         {
             Debug.Log("보석 지급");
 
-            GameData.AddCash((int)(float)_GM.rewList[0]);
+            GameData.AddCash((int)_GM.rewList[0]);
 
             _GM._Item_notice.gameObject.SetActive(true);
 
-            _GM._Item_notice.NoticeManage(0, 0, (int)(float)_GM.rewList[0], 0, 0, 0, 0, 0);
+            _GM._Item_notice.NoticeManage(0, 0, (int)_GM.rewList[0], 0, 0, 0, 0, 0);
         }
         else if (_rewID == 2)
         {
             Debug.Log("골드 지급");
 
-            GameData.AddGold((BigNumber)_GM.rewList[1]);
+            GameData.AddGold(_GM.rewList[1]);
 
             _GM._Item_notice.gameObject.SetActive(true);
 

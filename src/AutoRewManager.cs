@@ -123,7 +123,7 @@ public class AutoRewManager:MonoBehaviour
             // FloorMin.
             for (int i = 0; i < 13; i++)
             {
-                if ((int)_mineCnt > _Minerals.MineralList[i].FloorMin)//floor mining start num
+                if (_mineCnt > _Minerals.MineralList[i].FloorMin)//floor mining start num
                     _mnrCnt++;
 
             }

@@ -25,8 +25,8 @@ public class DamTextMove : MonoBehaviour {
 			if(!_stopChk){
 				// The text drifts at a constant velocity until _moveTime passes, then keeps
 				// whatever velocity the body still has.
-				Vector3 tempVector = new Vector3(_powRandom * Mathf.Pow(-1, _dirRandom), (float)_dirY, 0);
-				GetComponent<Rigidbody>().velocity = tempVector * (float)_textSpeed;
+				Vector3 tempVector = new Vector3(_powRandom * Mathf.Pow(-1, _dirRandom), _dirY, 0);
+				GetComponent<Rigidbody>().velocity = tempVector * _textSpeed;
 			}
 	}
 	

@@ -102,17 +102,17 @@ public class Enemy : MonoBehaviour {
 				if(_criRand < ((_GM.wCriTotal + _GM.userSkillA[3])*100f)){
 					// Defense reduction is 100/(100+DEF): DEF 5 leaves about 95% of the hit, DEF
 					// 10 about 91%.
-					_dam = _P_ATK * ((double)(2 * (_GM.userSkillB[3] + _GM.wCriDamTotal))) * ((double)(100 / (100 + _mDEF)));
+					_dam = _P_ATK * (2 * (_GM.userSkillB[3] + _GM.wCriDamTotal)) * (100 / (100 + _mDEF));
 					_criChk = 1;
 				}else{
-					_dam = _P_ATK * ((double)(100 / (100 + _mDEF)));
+					_dam = _P_ATK * (100 / (100 + _mDEF));
 				}
 			}else{
 				if(_criRand < (_GM.wCriTotal*100f)){
-					_dam = _P_ATK * ((double)(2 * (1 + _GM.wCriDamTotal))) * ((double)(100 / (100 + _mDEF)));
+					_dam = _P_ATK * (2 * (1 + _GM.wCriDamTotal)) * (100 / (100 + _mDEF));
 					_criChk = 1;
 				}else{
-					_dam = _P_ATK * ((double)(100 / (100 + _mDEF)));
+					_dam = _P_ATK * (100 / (100 + _mDEF));
 				}
 			}
 		_mHP -= _dam;
@@ -243,9 +243,9 @@ public class Enemy : MonoBehaviour {
 			_gD.transform.localScale = new Vector3(1f, 1f, 1f);
 			_gD.SetActive(true);
 		}
-		BigNumber _num = (BigNumber)0;
+		BigNumber _num = 0;
 		if(_GM.skillActiveChk[2]){
-			_num = _mGold * (double)_GM.userSkillA[2];
+			_num = _mGold * _GM.userSkillA[2];
 		}else{
 			_num = _mGold;
 		}
@@ -318,11 +318,11 @@ public class Enemy : MonoBehaviour {
 		BigNumber _enemyIDX = _GM.IdCalcul(_x) * (1 + (0.4 * _enemyLevel));
 
 		_mHPMax = (_enemyIDX) + _GM.mHp1st;
-		_mATK = _mHPMax * (double)_GM.mAtkX;
+		_mATK = _mHPMax * _GM.mAtkX;
 		_mHP = _mHPMax;
 		_mCRI = 5;
 		_mGoldx = Random.Range(0.8f, 1.3f);
-		_mGold = _enemyIDX * _Enemy_data.EnemyDataList[_enemyID].goldX * (double)(_mGoldx + _GM.sSkill04Total);
+		_mGold = _enemyIDX * _Enemy_data.EnemyDataList[_enemyID].goldX * (_mGoldx + _GM.sSkill04Total);
 
 		// Keeps the highest normal-enemy gold and HP seen so far for the shop rewards.
 		if(_mGold > _GM._enemyGold){
@@ -352,11 +352,11 @@ public class Enemy : MonoBehaviour {
 			double _trueBossX = _GM.bossX + (2f * _trueBossTier);
 			_mHPMax = (_enemyIDX * _trueBossX) + _GM.mHp1st;
 			// Boss attack ignores the boss multiplier; it uses the unscaled base plus mHp1st.
-			_mATK = (_enemyIDX + _GM.mHp1st)* (double)_GM.mAtkX;
+			_mATK = (_enemyIDX + _GM.mHp1st)* _GM.mAtkX;
 			_mHP = _mHPMax;
 			_mCRI = 5;
 			_mGoldx = Random.Range(0.8f, 1.3f);
-			_mGold = (_enemyIDX * _Enemy_data.EnemyDataList[_enemyID].goldX * (double)(_mGoldx + _GM.sSkill04Total)) * _trueBossX;
+			_mGold = (_enemyIDX * _Enemy_data.EnemyDataList[_enemyID].goldX * (_mGoldx + _GM.sSkill04Total)) * _trueBossX;
 		}else{
 			_mDEF = 10f;
 			_enemyID = _GM.EnemyId(_floorNum, 0);
@@ -365,12 +365,12 @@ public class Enemy : MonoBehaviour {
 			int _enemyLevel = _floorNum % 4 / _GM.mLevelX;
 			BigNumber _enemyIDX = _GM.IdCalcul(_x) * (1 + (0.4 * _enemyLevel));
 
-			_mHPMax = (_enemyIDX * (double)_GM.bossX) + _GM.mHp1st;
-			_mATK = (_enemyIDX + _GM.mHp1st)* (double)_GM.mAtkX;
+			_mHPMax = (_enemyIDX * _GM.bossX) + _GM.mHp1st;
+			_mATK = (_enemyIDX + _GM.mHp1st)* _GM.mAtkX;
 			_mHP = _mHPMax;
 			_mCRI = 5;
 			_mGoldx = Random.Range(0.8f, 1.3f);
-			_mGold = (_enemyIDX * _Enemy_data.EnemyDataList[_enemyID].goldX * (double)(_mGoldx + _GM.sSkill04Total)) * (double)_GM.bossX;
+			_mGold = (_enemyIDX * _Enemy_data.EnemyDataList[_enemyID].goldX * (_mGoldx + _GM.sSkill04Total)) * _GM.bossX;
 		}
 	}
 

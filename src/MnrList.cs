@@ -58,7 +58,7 @@ public class MnrList : MonoBehaviour {
                 ((BigNumber)_Minerals.userMineral[11]).ToString() + "\n" +
                 ((BigNumber)_Minerals.userMineral[12]).ToString() + "\n" +
                 ((BigNumber)_mStone).ToString() + "\n" +
-                ((float)_cash).ToString();
+                _cash.ToString();
         }
     }
 

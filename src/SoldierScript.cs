@@ -156,12 +156,12 @@ public class SoldierScript : MonoBehaviour {
 		StartCoroutine("KnockBack");
 		soldierAnimator.SetBool("damChk",true);
 		StartCoroutine(DamagedDone());
-		uint cri1 = Well512.Next (0,100);
+		uint _criRand = Well512.Next (0,100);
 
-		if(cri1 < 5){
-			_dam = _mATK * 2d * (double)(100f/(100f+_GM.sDEF[_sID-1]));
+		if(_criRand < 5){
+			_dam = _mATK * 2d * (100f/(100f+_GM.sDEF[_sID-1]));
 		}else{
-			_dam = _mATK * (double)(100f/(100f+_GM.sDEF[_sID-1]));
+			_dam = _mATK * (100f/(100f+_GM.sDEF[_sID-1]));
 		}
 
 		// While the barrier is on, no HP is lost but life steal below still heals.
