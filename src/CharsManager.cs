@@ -37,17 +37,17 @@ public class CharsManager : MonoBehaviour {
 	}
 	
 	public void SiscoDetect(){
-		int _temp = 0;
+		int _goblinCnt = 0;
 		for (int i = 0; i < _goblinSpawn.Length; i++) {
 			if(_goblinSpawn[i] > 0){
 				// A slot counts as live only while _goblinSpawn[i] > 0, and that value is used as
 				// a floor index into mFloorM.
 				_centerScript[i] = _GM.mFloorM[_goblinSpawn[i]].GetComponent<UICenterOnChild>();
 				_gobObj[i] = _GM.mFloorM[_goblinSpawn[i]].GetComponent<FloorInfo>()._goblin;
-				_temp++;
+				_goblinCnt++;
 			}
 		}
-		if(_temp > 0){
+		if(_goblinCnt > 0){
 			charsEff[3].SetActive(true);
 		}
 		else{

@@ -69,27 +69,27 @@ public class DQScript : MonoBehaviour {
 	/// equal to an earlier pick.
 	/// </summary>
 	private void PickQuest(int _length, int _pick){
-		int[] _loop = new int[_pick];		
+		int[] _picked = new int[_pick];		
 		for(int i = 0; i < _pick; i++){
 			if(i == 0){
 				// The picks are 0-based indices, so they match table IDs only when those IDs start
 				// at 0.
-				_loop[i] = (int)Well512.Next(0, _length);
-				_GM.questID[i] = _loop[i];
+				_picked[i] = (int)Well512.Next(0, _length);
+				_GM.questID[i] = _picked[i];
 			}
 			else if(i > 0){
-				bool _ifs = false;
-				while(!_ifs){
-					_loop[i] = (int)Well512.Next(0, _length);
-					int _temp = 0;
+				bool _unique = false;
+				while(!_unique){
+					_picked[i] = (int)Well512.Next(0, _length);
+					int _diffCnt = 0;
 					for(int j = 0; j < i; j++){
-						if(_loop[i] != _loop[j]){
-							_temp++;
+						if(_picked[i] != _picked[j]){
+							_diffCnt++;
 						}
 					}
-					if(_temp == i){
-						_GM.questID[i] = _loop[i];
-						_ifs = true;
+					if(_diffCnt == i){
+						_GM.questID[i] = _picked[i];
+						_unique = true;
 					}
 				}
 			}

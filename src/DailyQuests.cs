@@ -26,13 +26,13 @@ public class DailyQuests : MonoBehaviour {
 	void Awake()
 	{
 		//Resources 폴더에 DailyQuest_data.xml이 들어있음.
-		TextAsset Upgrade_dataAsset = (TextAsset)Resources.Load("DailyQuest_data", typeof(TextAsset)); //텍스트에셋으로 로드
+		TextAsset DailyQuest_dataAsset = (TextAsset)Resources.Load("DailyQuest_data", typeof(TextAsset)); //텍스트에셋으로 로드
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
 		// Resolver is null, so DTDs and external entities are never resolved.
-		xmlDoc.LoadXml(Upgrade_dataAsset.text); //문자열로 변환
+		xmlDoc.LoadXml(DailyQuest_dataAsset.text); //문자열로 변환
 
-		Debug.Log (Upgrade_dataAsset.text);
+		Debug.Log (DailyQuest_dataAsset.text);
 		if ( xmlDoc != null ) {  		
 			XmlNodeList xmlNodeList = xmlDoc.SelectNodes("/DailyQuest/Quest");
 			

@@ -96,9 +96,9 @@ public class GetRandom : MonoBehaviour
 		if(GameData.randomCompKey>0)
 		{
             GameData.AddRandomCompKey(-1);
-			int itemTierr = _GM.RandomItemTier();
-			int itemGetr = _GM.RandomGetItem(itemTierr);
-			_GM.AddItem(1,itemGetr);
+			int itemTier = _GM.RandomItemTier();
+			int itemGet = _GM.RandomGetItem(itemTier);
+			_GM.AddItem(1,itemGet);
 			_GM.archiveData[7]+=1;
 			_GM.googleAnalytics.LogEvent ("use", "getComp", "totalFloor", GameData.totalFloor);
 			_GM.UIRefresh();
@@ -114,8 +114,7 @@ public class GetRandom : MonoBehaviour
 	int RandomGetAct()
 	{
 		int itemTier = _GM.RandomItemTier();
-		int itemGet = _GM.RandomGetItem(itemTier);
-		return itemGet;
+		return _GM.RandomGetItem(itemTier);
 	}
 	
 }

@@ -36,7 +36,7 @@ public class Item_notice : MonoBehaviour {
         _type[6] = _mineBoost.ToString();
         _type[7] = _gold.ToString();
 
-        int mode = 0;
+        int slot = 0;
 
 		// Hides every slot first so slots left over from an earlier, longer reward do not stay
 		// visible.
@@ -52,22 +52,22 @@ public class Item_notice : MonoBehaviour {
 		{
 			if(_type[j] != "0")
 			{
-				// mode only grows for non-zero entries, so _noticeObj, _noticeSpr and _noticeTxt
+				// slot only grows for non-zero entries, so _noticeObj, _noticeSpr and _noticeTxt
 				// need as many slots as there can be non-zero rewards.
-				_noticeObj[mode].SetActive(true);
+				_noticeObj[slot].SetActive(true);
 
-				_noticeSpr[mode].spriteName = _resName[j];
+				_noticeSpr[slot].spriteName = _resName[j];
 
-				_noticeTxt[mode].text = 'x'+_type[j];
+				_noticeTxt[slot].text = 'x'+_type[j];
 
 				// Indexes 4 to 6 are the boost and auto-attack entries; they get localized text 12
 				// appended after the count.
 				if(j == 4 || j == 5 || j == 6)
 					{
-						_noticeTxt[mode].text = _noticeTxt[mode].text + _GM._LngScr.LocalTextDataList(12);
+						_noticeTxt[slot].text = _noticeTxt[slot].text + _GM._LngScr.LocalTextDataList(12);
 					}
 
-	            mode = mode + 1;
+	            slot = slot + 1;
 			}
 		}
 	}

@@ -31,10 +31,10 @@ public class SoldierSkillData : MonoBehaviour {
 		Debug.Log(_SoldierSkilllist.text);  
 		if(doc!=null){
 			
-			XmlNodeList Soldierlist = doc.SelectNodes("/SoldierSkillData/SoldierSkill");
+			XmlNodeList nodes = doc.SelectNodes("/SoldierSkillData/SoldierSkill");
 			
 			
-			foreach (XmlNode node in Soldierlist) {
+			foreach (XmlNode node in nodes) {
 				
 				SoldierSkill map = new SoldierSkill();
 				map.ID = XmlConvert.ToInt32(node["ID"].InnerText);
