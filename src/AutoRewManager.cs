@@ -89,8 +89,7 @@ public class AutoRewManager:MonoBehaviour
             _lastTime = _currentTime;
 
         Debug.Log("lastTime : " + _lastTime.ToString() + "\nnow : " + _currentTime.ToString());
-        double _sec = 0;
-        _sec = dateCalcul(_lastTime, _currentTime);
+        double _sec = dateCalcul(_lastTime, _currentTime);
         
         //date save
         PlayerPrefs.SetString("lastDate_data", _currentTime.ToString("yyyyMMddHHmmss"));//date save
@@ -119,9 +118,9 @@ public class AutoRewManager:MonoBehaviour
             float _leftStorage = (float)_GM.userStorage - _GM.sumStorage;
             if (_leftStorage < 0)
                 _leftStorage = 0;
-            // 13 is the size of autoMnr; a mineral counts once the mined floors go past its
+            // One slot of autoMnr per mineral; a mineral counts once the mined floors go past its
             // FloorMin.
-            for (int i = 0; i < 13; i++)
+            for (int i = 0; i < autoMnr.Length; i++)
             {
                 if (_mineCnt > _Minerals.MineralList[i].FloorMin)//floor mining start num
                     _mnrCnt++;
@@ -167,7 +166,7 @@ public class AutoRewManager:MonoBehaviour
         double day = 86400.0f;
         if (sec >= day)
         {
-            sec = 86400.0f;
+            sec = day;
         }
         Debug.Log(sec.ToString());
         return sec;

@@ -172,7 +172,6 @@ public class GPScript : MonoBehaviour
 				// at least the value, so it has no effect.
 				start = Mathf.Clamp(s.Rank-2, 1, (s.Rank)+2);
 			}
-			int _totalPlayerCnt=totalPlayer;
 			
 			for(int i = 0; i < 5; i++) {
 			
@@ -181,7 +180,7 @@ public class GPScript : MonoBehaviour
 					_rankLabel[i].text = score.Rank.ToString("N0");
 					_scoreLabel[i].text = score.LongScore.ToString ("N0");
 					_nameLabel[i].text = score.Player.Name;
-					MedalCalcul(i, score.Rank, _totalPlayerCnt);
+					MedalCalcul(i, score.Rank, totalPlayer);
 				} else {
 					_rankLabel[i].text = "-";
 					_nameLabel[i].text = "-";
