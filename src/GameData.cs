@@ -338,10 +338,6 @@ public class GameData
 		}
 	}
 
-	public GameData()
-	{
-	}
-
 	public static int bmRew(string _id)
 	{
 		int num1 = 0;

@@ -139,9 +139,9 @@ public class ObjPool : MonoBehaviour {
 
     void RecoveryPool()
     {
-        int num = m_PoolSize - m_pool.Count;
+        int missing = m_PoolSize - m_pool.Count;
         Debug.Log("메모리를 재정비합니다.");
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < missing; i++)
         {
             GameObject owner = new GameObject();
             owner.transform.parent = this.transform;

@@ -60,7 +60,7 @@ public class ObjPoolerScript : MonoBehaviour {
 			// Example: 50 pooled with 30 inactive gives a use rate of 0.4 and a target of 20 * 1.2
 			// = 24. The target is raised to pooledAmount if it falls below it. Shrinking happens
 			// only when the use rate is under 0.8.
-			float _useRate = 1f - ((float) _cnt / (float) pooledObjects.Count);
+			float _useRate = 1f - ((float) _cnt / pooledObjects.Count);
 			float _targetSize = (pooledObjects.Count - _cnt) * 1.2f;
 			if(_targetSize < pooledAmount) {
 				_targetSize = pooledAmount;
