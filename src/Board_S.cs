@@ -92,7 +92,7 @@ public class Board_S : MonoBehaviour {
         _levText.text = "Lv. " + _GM.soldierLevList[_idx].ToString();
         _worth.text = _GM.sCOST[_idx].ToString();
 
-        _conText.text = _GM._LngScr.LocalTextDataList(8) + " : " + _GM.sATK[_sID - 1].ToString() +
+        _conText.text = _GM._LngScr.LocalTextDataList(8) + " : " + _GM.sATK[_idx].ToString() +
             "\n" + _GM._LngScr.LocalTextDataList(9) + " : " + _GM.sHPMax[_idx].ToString() +
             "\n" + _GM._LngScr.LocalTextDataList(10) + " : " + _GM.sMOV[_idx].ToString("0.0") +
             "\n" + _GM._LngScr.LocalTextDataList(11) + " : " + _GM.sRT[_idx].ToString("0.0") + _GM._LngScr.LocalTextDataList(12);
@@ -120,10 +120,10 @@ public class Board_S : MonoBehaviour {
         // After evolving, the shown level drops 1000 for each evolution, for example level 2345
         // with 2 evolutions shows Lv. 345. From two evolutions on the text turns red.
         if (_GM.sEvolutionList[_idx] == 1) {
-            _levText.text = "Lv. " + (_GM.soldierLevList[_idx] - _GM.sEvolutionList[_sID - 1] * 1000).ToString();
+            _levText.text = "Lv. " + (_GM.soldierLevList[_idx] - _GM.sEvolutionList[_idx] * 1000).ToString();
             _levText.color = new Color(1f, 0.9294118f, 0f, 1f);
-        } else if (_GM.sEvolutionList[_sID - 1] > 1) {
-            _levText.text = "Lv. " + (_GM.soldierLevList[_idx] - _GM.sEvolutionList[_sID - 1] * 1000).ToString();
+        } else if (_GM.sEvolutionList[_idx] > 1) {
+            _levText.text = "Lv. " + (_GM.soldierLevList[_idx] - _GM.sEvolutionList[_idx] * 1000).ToString();
             _levText.color = new Color(1f, 0f, 0f, 1f);
         }
 
